@@ -15,7 +15,6 @@ using System.Windows.Controls;
 using RoadSectionDesign.Helper;
 using RoadSectionDesign.DiaLog;
 using RoadSectionDesign.UserControls;
-using RoadSectionDesign.Helper.StyleHelper;
 using System.Runtime.InteropServices;
 
 using System.Threading;

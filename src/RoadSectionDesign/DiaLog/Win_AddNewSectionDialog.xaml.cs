@@ -1,7 +1,4 @@
-using RoadSectionDesign.Dialog;
 using RoadSectionDesign.Model;
-using Common.Base;
-using Common.SectionDesign.ConstDefine;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;

@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows;
-using RoadSectionDesign.Global;
-using RoadSectionDesign.IEntity;
 using RoadSectionDesign.Model;
-using RoadSectionDesign.Util;
-using RoadSectionDesign.UtilityBase;
 
 namespace RoadSectionDesign.Helper
 {

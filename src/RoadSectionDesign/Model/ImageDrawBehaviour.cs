@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using RoadSectionDesign.Model.ImgPositionLogic;
 using RoadSectionDesign.UserControls;
 
 namespace RoadSectionDesign.Model

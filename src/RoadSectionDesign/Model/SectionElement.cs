@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Xml.Serialization;
 using RoadSectionDesign.Helper;
-using ImageAndText;
 using System.Drawing.Imaging;
 using RoadSectionDesign.UserControls;
 

@@ -4,10 +4,8 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Input;
-using Intelligent.Client.Controls;
 using RoadSectionDesign.Model;
 using System.Windows.Controls.Primitives;
-using RoadSectionDesign.Function;
 
 namespace RoadSectionDesign.UserControls {
     /// <summary>
