@@ -13,8 +13,7 @@ namespace RoadSectionDesign.DiaLog
         public Win_DevelopmentTeam()
         {
             InitializeComponent();
-            // Style comes from application resources; a missing "WinStyle" key fails the cast
-            // here.
+            // Style comes from application resources.
             this.Style = (Style)Application.Current.Resources["WinStyle"];
         }
 

@@ -160,7 +160,7 @@ namespace RoadSectionDesign.UserControls
             SurfaceStyle_.FillStyle.FillColor = ColorManager.GetByte(colorPicker.CurrentColor.Color);
             // A picked colour replaces the texture. Clearing the selection raises SelectionChanged
             // with no item, which only clears the name and leaves the new colour on the style.
-            SurfaceStyle_.FillStyle.FillImagePath = "none";
+            SurfaceStyle_.FillStyle.FillImagePath = "";
             comboBox_SurfaceType.SelectedIndex = -1;
 
             border_Color.Background =   colorPicker.CurrentColor;
