@@ -283,7 +283,7 @@ namespace RoadSectionDesign
                     {
                         this.Dispatcher.Invoke(new Action(() =>
                         {
-                        if(!((RoadSectionDesign.Helper.GlobalValue.RegState==CustomerCode.PublicClass.PublicDefaultValue.TrialUseing || RoadSectionDesign.Helper.GlobalValue.RegState==CustomerCode.PublicClass.PublicDefaultValue.TrialFirstUse)||RoadSectionDesign.Helper.GlobalValue.RegState==CustomerCode.PublicClass.PublicDefaultValue.Register))
+                        if(!((RoadSectionDesign.Helper.GlobalValue.RegState==CustomerCode.PublicClass.PublicDefaultValue.TrialUseing || RoadSectionDesign.Helper.GlobalValue.RegState==CustomerCode.PublicClass.PublicDefaultValue.TrialFirstUse)||RoadSectionDesign.Helper.GlobalValue.RegState==CustomerCode.PublicClass.PublicDefaultValue.RegisterSate))
                         {
                             SetCompanyLogo(canvas_Logo);
                         }
@@ -1284,7 +1284,7 @@ namespace RoadSectionDesign
             }
             if (e.Key == Key.Escape)
             {
-                if (sectionDrawingCanvas1.AddInsertItemState != AddInsertItemState.NoAction)
+                if (sectionDrawingCanvas1.AddInsertItemState != AddInsertItemState.None)
                 {
                     sectionDrawingCanvas1.SetEditStateToNoEdit();
                 }
@@ -1313,8 +1313,7 @@ namespace RoadSectionDesign
                     StylePara.SkyStyleIndex = StylePara.SkyStyleIndex + 1;
                 else
                     StylePara.SkyStyleIndex = 0;
-                string skyPath = "..\\..\\Images\\Sky\\" + StylePara.SkyStyleIndex.ToString() + ".png";
-                Image_Background.Source = new BitmapImage(new Uri(skyPath, UriKind.Relative));
+                UpdateSkyStyle(StylePara.SkyStyleIndex);
             }
             if (e.Key == Key.D && ctrlDown)
                 button_DimStyle.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
@@ -1864,7 +1863,7 @@ namespace RoadSectionDesign
         /// </summary>
         public void PreButtonClick(object sender, RoutedEventArgs e)
         {
-            if(sectionDrawingCanvas1.AddInsertItemState!=AddInsertItemState.NoAction)
+            if(sectionDrawingCanvas1.AddInsertItemState!=AddInsertItemState.None)
             sectionDrawingCanvas1.SetEditStateToNoEdit();
         }
     }

@@ -51,13 +51,15 @@ namespace RoadSectionDesign
             for (int i = 0; i < RoadInputPara.InLaneNo; i++)
             {
                 // With three or more inbound lanes, the first lane gets type 4 or 5 by road class;
-                // any other class adds no lane for that slot, so the count is one short.
+                // any other class gets an ordinary lane.
                 if (RoadInputPara.InLaneNo >= 3 && i == 0)
                 {
                     if (RoadInputPara.Rank.RoadRankName == "快速路")
                         EleList.Add(new VehicleElement(4, SectionElementDir.In));
                     else if (RoadInputPara.Rank.RoadRankName == "主干道")
                         EleList.Add(new VehicleElement(5, SectionElementDir.In));
+                    else
+                        EleList.Add(new VehicleElement(3, SectionElementDir.In));
                 }
                 else
                 {
@@ -70,14 +72,14 @@ namespace RoadSectionDesign
             }
             for (int i = 0; i < RoadInputPara.OutLaneNo; i++)
             {
-                // This compares the outbound index with the inbound count, so the special outer
-                // lane lands on the outbound side only when the index matches InLaneNo - 1.
-                if (RoadInputPara.InLaneNo >= 3 && i == RoadInputPara.InLaneNo - 1)
+                if (RoadInputPara.OutLaneNo >= 3 && i == RoadInputPara.OutLaneNo - 1)
                 {
                     if (RoadInputPara.Rank.RoadRankName == "快速路")
                         EleList.Add(new VehicleElement(4, SectionElementDir.Out));
                     else if (RoadInputPara.Rank.RoadRankName == "主干道")
                         EleList.Add(new VehicleElement(5, SectionElementDir.Out));
+                    else
+                        EleList.Add(new VehicleElement(3, SectionElementDir.Out));
                 }
                 else
                 {

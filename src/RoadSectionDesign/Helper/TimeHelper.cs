@@ -18,7 +18,7 @@ namespace RoadSectionDesign.Helper
             // Count is reset on every call. The handler runs on the dispatcher thread every
             // interval milliseconds.
             Count = 0;
-            DispatcherTimer timer = new DispatcherTimer();
+            timer = new DispatcherTimer();
             timer.Interval = TimeSpan.FromMilliseconds(interval);//间隔值
             timer.Tick += new EventHandler(timerHandler);//挂载处理方法
             timer.Start();//开始
