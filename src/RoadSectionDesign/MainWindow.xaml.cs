@@ -180,6 +180,7 @@ namespace RoadSectionDesign
                 sectionDrawingCanvas1.CurRoadSection = roadSection;//将scanvas的当前断面赋值为新建的断面
                 sectionDrawingCanvas1.OnRedraw += new RoadSectionDesign.UserControls.myDelegate(sectionDrawingCanvas1_OnRedraw);
                 sectionDrawingCanvas1.DynamicHeightChange += new DynamicHeightChangeEventHandler(sectionDrawingCanvas1_DynamicHeightChange);
+                sectionDrawingCanvas1.InsertItemManager.ControlSelected += new RoadSectionDesign.UserControls.myDelegate(DesignItemManager_MW_ControlSelected);
 
                 StylePara = new GeneralStyleParameter(0, 0);    //初始化界面样式
                 SetBaseColor();       //设置底图颜色，一次来配合红线范围的调整
