@@ -1,3 +1,4 @@
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
@@ -18,7 +19,7 @@ namespace DiagramDesigner
         {
             ContentControl item = TemplatedParent as ContentControl;
             //拖动量在Item自身（可能已旋转）的坐标中，转换到画布坐标
-            System.Windows.Vector delta = new System.Windows.Vector(e.HorizontalChange, e.VerticalChange);
+            Vector delta = new Vector(e.HorizontalChange, e.VerticalChange);
             RotateTransform rt = item.RenderTransform as RotateTransform;
             if (rt != null)
                 delta = rt.Value.Transform(delta);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using RoadSectionDesign.Helper;
@@ -135,7 +136,7 @@ namespace RoadSectionDesign.UserControls
         {
             if (AddInsertItemState == AddInsertItemState.None)
                 return;
-            System.Windows.Point p = e.GetPosition(this);
+            Point p = e.GetPosition(this);
             if (AddInsertItemState == AddInsertItemState.AddText)
             {
                 TextBox textBox = new TextItem().CreateTextBox();
