@@ -28,8 +28,8 @@ namespace RoadSectionDesign.UserControls
             this.owner = owner;
             Canvas.SetLeft(this, 0);
             Canvas.SetTop(this, 0);
-            Panel.SetZIndex(this, 100);
-            //点击穿过箭头，选中下面的车道
+            Panel.SetZIndex(this, 1);
+            //在车道之上显示，点击穿过箭头选中下面的车道
             IsHitTestVisible = false;
         }
 
