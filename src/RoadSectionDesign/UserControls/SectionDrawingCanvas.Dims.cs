@@ -125,8 +125,8 @@ namespace RoadSectionDesign.UserControls
             PreviewMouseLeftButtonDown += new MouseButtonEventHandler(InsertMode_PreviewMouseLeftButtonDown);
             PreviewMouseRightButtonDown += new MouseButtonEventHandler(InsertMode_PreviewMouseRightButtonDown);
             MouseMove += new MouseEventHandler(InsertMode_MouseMove);
-            //选中插入项时取消标注的选择
-            InsertItemManager.ControlSelected += new myDelegate(DimSelectNone);
+            //选中插入项时取消元素、侧视图和标注的选择
+            InsertItemManager.ControlSelected += new myDelegate(ClearSelectElement);
         }
 
         /// <summary>

@@ -241,6 +241,8 @@ namespace RoadSectionDesign.UserControls
             //重绘时高度已相符，不会再次进入
             if (Math.Abs(needHeight - Height) > 1)
             {
+                //箭头位置按原高度确定后再改变高度
+                ArrowPanel.DrawArrow();
                 Height = needHeight;
                 if (DynamicHeightChange != null)
                     DynamicHeightChange(this, EventArgs.Empty);

@@ -43,6 +43,7 @@ namespace RoadSectionDesign.UserControls
             //每次重新获取，主窗体的箭头样式会被替换
             MainWindow mainWindow = (Window.GetWindow(this) ?? Application.Current.MainWindow) as MainWindow;
             ArrowStyle arrowStyle = mainWindow.arrowStyle;
+            Canvas.SetTop(this, owner.Height * (1 - arrowStyle.YLocation / 100));
             if (arrowStyle.IsHide)
             {
                 Visibility = Visibility.Collapsed;
@@ -53,7 +54,6 @@ namespace RoadSectionDesign.UserControls
             double size = arrowStyle.ArrowSize;
             Width = owner.Width;
             Height = size;
-            Canvas.SetTop(this, owner.Height * (1 - arrowStyle.YLocation / 100));
 
             foreach (UC_ElementDrawer drawer in owner.EleDrawerList)
             {

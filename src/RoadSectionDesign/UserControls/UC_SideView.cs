@@ -41,6 +41,8 @@ namespace RoadSectionDesign.UserControls
         public UC_SideView(SectionDrawingCanvas owner)
         {
             this.owner = owner;
+            //类型为无时仍可点击选中
+            Background = Brushes.Transparent;
             recShow.Fill = new SolidColorBrush(Color.FromRgb(128, 192, 255));
             recShow.Stroke = new SolidColorBrush(Color.FromRgb(48, 128, 255));
             recShow.IsHitTestVisible = false;
