@@ -14,14 +14,23 @@ namespace RoadSectionDesign.Tests
     {
         private static readonly DateTime Day0 = new DateTime(2026, 3, 10);
 
+        /// <summary>
+        /// 注册信息的键，和试用记录两份、已试用标记各自的键
+        /// </summary>
+        private static readonly string[] Keys = { "CurrentUser#Software\\RoadSectionDesign",
+            PublicDefaultValue.TrialRegedit_paths[0], PublicDefaultValue.TrialRegedit_paths[1], PublicDefaultValue.IsUse_path };
+
         public TrialRegisterTests()
         {
-            Registry.CurrentUser.DeleteSubKeyTree("Software\\RoadSectionDesign", false);
+            Dispose();
         }
 
         public void Dispose()
         {
-            Registry.CurrentUser.DeleteSubKeyTree("Software\\RoadSectionDesign", false);
+            foreach (string key in Keys)
+            {
+                DeleteKey(key);
+            }
         }
 
         /// <summary>
@@ -44,12 +53,9 @@ namespace RoadSectionDesign.Tests
             Assert.True(softreg.CreateTrialReg());
         }
 
-        private static void DeleteValue(string path, string name)
+        private static void DeleteKey(string path)
         {
-            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(path.Split('#')[1], true))
-            {
-                key.DeleteValue(name);
-            }
+            Registry.CurrentUser.DeleteSubKeyTree(path.Split('#')[1], false);
         }
 
         [Fact]
@@ -83,6 +89,17 @@ namespace RoadSectionDesign.Tests
             Assert.Equal(PublicDefaultValue.TrialOutUse, softreg.UpdateTrialReg());
         }
 
+        /// <summary>
+        /// 删去程序自己的键不会重新开始试用
+        /// </summary>
+        [Fact]
+        public void DeletingTheProgramKeyKeepsTheTrial()
+        {
+            FirstStart();
+            DeleteKey(Keys[0]);
+            Assert.Equal(PublicDefaultValue.TrialUseing, At(1).GetRegistedState());
+        }
+
         [Theory]
         [InlineData("copy missing")]
         [InlineData("copy altered")]
@@ -96,13 +113,13 @@ namespace RoadSectionDesign.Tests
             switch (damage)
             {
                 case "copy missing":
-                    DeleteValue(PublicDefaultValue.TrialRegedit_paths[1], PublicDefaultValue.TrialRegedit_name[1]);
+                    DeleteKey(PublicDefaultValue.TrialRegedit_paths[1]);
                     break;
                 case "copy altered":
                     Assert.True(reg.SetValueRegEdit(PublicDefaultValue.TrialRegedit_paths[0], PublicDefaultValue.TrialRegedit_name[0], "99,99"));
                     break;
                 case "marker missing":
-                    DeleteValue(PublicDefaultValue.IsUse_path, PublicDefaultValue.IsUse_name);
+                    DeleteKey(PublicDefaultValue.IsUse_path);
                     break;
                 case "marker altered":
                     Assert.True(reg.SetValueRegEdit(PublicDefaultValue.IsUse_path, PublicDefaultValue.IsUse_name, "used"));

@@ -15,12 +15,6 @@ namespace ForeCustomWPFColorPicker
         public static readonly RoutedEvent ColorChangeEvent = EventManager.RegisterRoutedEvent(
             "ColorChange", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(ColorPickerControlView));
 
-        public event RoutedEventHandler ColorChange
-        {
-            add { AddHandler(ColorChangeEvent, value); }
-            remove { RemoveHandler(ColorChangeEvent, value); }
-        }
-
         public static readonly DependencyProperty CurrentColorProperty = DependencyProperty.Register(
             "CurrentColor", typeof(SolidColorBrush), typeof(ColorPickerControlView),
             new PropertyMetadata(new SolidColorBrush(Colors.Black), OnCurrentColorChanged));

@@ -450,8 +450,9 @@ namespace RoadSectionDesign
                     }
                 }
             }
-            //usb的监听器
-            ezUSB.RemoveUSBEventWatcher();
+            //usb的监听器，确定关闭时才移除
+            if (!e.Cancel)
+                ezUSB.RemoveUSBEventWatcher();
            
         }
 
@@ -640,14 +641,7 @@ namespace RoadSectionDesign
         private void button_Print_Click(object sender, RoutedEventArgs e)
         {
             //在产生图片之前，先舍弃那些被选择的对象
-            if (sectionDrawingCanvas1.SelectedELeDrawer != null)
-            {
-                sectionDrawingCanvas1.SelectedELeDrawer.recShow.Opacity = 0;
-                sectionDrawingCanvas1.SelectedELeDrawer = null;
-                sectionDrawingCanvas1.Children.Remove(sectionDrawingCanvas1.dialogPanelGrid);
-            }
-            sectionDrawingCanvas1.Children.Remove(sectionDrawingCanvas1.sideViewDialogPanelGrid);
-            sectionDrawingCanvas1.DimSelectNone();
+            sectionDrawingCanvas1.ClearSelectElement();
 
             Win_Print w_Print = new Win_Print(zoomCanvu1);
             w_Print.Owner = this;
@@ -715,9 +709,7 @@ namespace RoadSectionDesign
             {
                 sectionDrawingCanvas1.RemoveAllDimPanel();
                 //清除之前编辑的数据
-                sectionDrawingCanvas1.SelectedELeDrawer = null;
-                sectionDrawingCanvas1.Children.Remove(sectionDrawingCanvas1.dialogPanelGrid);
-                sectionDrawingCanvas1.ClearSelectedSideVIew();
+                sectionDrawingCanvas1.ClearSelectElement();
                 sectionDrawingCanvas1.InsertItemManager.ClearInsertItems();
 
                 string roadName = addNewSection.textBox_RoadName.Text;
@@ -853,9 +845,7 @@ namespace RoadSectionDesign
         /// </summary>
         public void ReCalculate()
         {
-            sectionDrawingCanvas1.SelectedELeDrawer = null;
-            sectionDrawingCanvas1.Children.Remove(sectionDrawingCanvas1.dialogPanelGrid);
-            sectionDrawingCanvas1.Children.Remove(sectionDrawingCanvas1.sideViewDialogPanelGrid);
+            sectionDrawingCanvas1.ClearSelectElement();
             roadSection.CorrectTheIsoBeltType();
             roadSection.CorrectVehLateralWidth();
             roadSection.CalculateElementWidth(SectionCalculateState.Adjust);
@@ -1092,6 +1082,8 @@ namespace RoadSectionDesign
                     roadSection.InitIsoBeltAndLampType();
 
                 ReDrawAll();
+                textBlock_RoadActualWidth.Text = roadSection.TotalWidth.ToString();
+                sectionDrawingCanvas1.CenterLine.Visibility = Visibility.Visible;
 
 
 
@@ -1101,6 +1093,7 @@ namespace RoadSectionDesign
                 zoomCanvu1.SetMiddle(0.9);
                 IsChanged = false;
                 sectionDrawingCanvas1_DynamicHeightChange(null, null);
+                sectionDrawingCanvas1.InsertItemManager.ClearInsertItems();
                 sectionDrawingCanvas1.InsertItemManager.DeserializeImageItem(serializeSection.InsertItems);
             }
             catch (Exception ex)
@@ -1422,7 +1415,7 @@ namespace RoadSectionDesign
                     sectionDrawingCanvas1.InsertItemManager.CopyTextFromClipBoard();
                 else if (Clipboard.ContainsFileDropList())
                     sectionDrawingCanvas1.InsertItemManager.CopyFileFromClipBoard();
-                else
+                else if (sectionDrawingCanvas1.InsertItemManager.CopyItemsList != null)
                     sectionDrawingCanvas1.InsertItemManager.CopyItems(sectionDrawingCanvas1.InsertItemManager.CopyItemsList);
             }
         }

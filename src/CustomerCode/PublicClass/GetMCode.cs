@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
 using System.Management;
 using System.Net.NetworkInformation;
@@ -21,7 +20,7 @@ namespace CustomerCode.PublicClass
         }
 
         /// <summary>
-        /// 网卡物理地址：按名称排序后第一个非回环、非隧道的网卡
+        /// 网卡物理地址：非回环、非隧道的网卡中，地址按字符排序的第一个；没有时为12个0
         /// </summary>
         /// <returns></returns>
         public string GetMacAddress()
@@ -34,16 +33,12 @@ namespace CustomerCode.PublicClass
                     .Where(s => s.Length >= 2 * PublicDefaultValue.Code_Length && s.Trim('0').Length > 0)
                     .OrderBy(s => s, StringComparer.Ordinal)
                     .FirstOrDefault();
-                if (mac != null)
-                {
-                    return mac;
-                }
+                return mac ?? new string('0', 12);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                Trace.TraceWarning(ex.Message);
+                return new string('0', 12);
             }
-            return new string('0', 12);
         }
 
         /// <summary>
@@ -63,26 +58,19 @@ namespace CustomerCode.PublicClass
                         break;
                     }
                 }
+                return serial.PadLeft(4, '0');
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                Trace.TraceWarning(ex.Message);
+                return serial.PadLeft(4, '0');
             }
-            return serial.PadLeft(4, '0');
         }
 
         /// <summary>
-        /// 数据库查询失败时记录，不提示、不抛出
+        /// 数据库查询失败时调用：连不上服务器是常态，不提示、不记录、不抛出
         /// </summary>
         public void SQLCommd()
         {
-            try
-            {
-                Trace.TraceWarning("数据库查询失败 " + DateTime.Now.ToString());
-            }
-            catch
-            {
-            }
         }
     }
 }

@@ -15,15 +15,15 @@ namespace CustomerCode.PublicClass
         public static readonly string[] LegalRegedit_name = new string[] { "RegCode", "SectionKey" };
 
         /// <summary>
-        /// 试用信息存放位置（多份，互相校验）
+        /// 试用信息存放位置（两份与已试用标记互相校验，分放在互不包含的三个键下，删去任何一个都读作记录损坏）
         /// </summary>
-        public static readonly string[] TrialRegedit_paths = new string[] { "CurrentUser#Software\\RoadSectionDesign\\Trial", "CurrentUser#Software\\RoadSectionDesign\\Config" };
+        public static readonly string[] TrialRegedit_paths = new string[] { "CurrentUser#Software\\RoadSectionTrial", "CurrentUser#Software\\Classes\\RoadSectionStyle" };
         public static readonly string[] TrialRegedit_name = new string[] { "TrialInfo", "SectionStyle" };
 
         /// <summary>
         /// 是否已试用的标记
         /// </summary>
-        public static readonly string IsUse_path = "CurrentUser#Software\\RoadSectionDesign\\Trial";
+        public static readonly string IsUse_path = "CurrentUser#Control Panel\\RoadSectionUse";
         public static readonly string IsUse_name = "IsUse";
         public static readonly string IsUse_value = "RoadSectionDesignUsed";
         #endregion
@@ -47,7 +47,6 @@ namespace CustomerCode.PublicClass
 
         #region 状态
         public static readonly string RegisterSate = "Register";
-        public static readonly string Register = "Registered";
         public static readonly string TrialExcepation = "TrialException";
         public static readonly string TrialOutUse = "TrialOutUse";
         public static readonly string TrialUseing = "TrialUsing";
@@ -66,7 +65,7 @@ namespace CustomerCode.PublicClass
         #endregion
 
         #region 版本与数据库
-        public static readonly string Version = "1.0";
+        public static readonly string Version = "2.1.0";
         /// <summary>
         /// 4个字符的DES密钥
         /// </summary>

@@ -168,10 +168,8 @@ namespace RoadSectionDesign.DiaLog
         /// </summary>
         private void RenewDimStyle()
         {
-            // The Text check guards only against empty text; typed text with no selected item
-            // leaves SelectedItem null.
             if (cb_fontfamily.Text != "")
-                dimStyle.FontFamily = cb_fontfamily.SelectedItem.ToString();
+                dimStyle.FontFamily = cb_fontfamily.Text;
             if (cb_fontsize.Text != "")
                 dimStyle._Fontsize = Convert.ToDouble(cb_fontsize.SelectedItem.ToString());
             // A zero thickness leaves the old value in place.

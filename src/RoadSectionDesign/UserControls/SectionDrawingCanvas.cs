@@ -70,7 +70,7 @@ namespace RoadSectionDesign.UserControls
             Height = GlobalValue.DefHeight;
             Canvas.SetLeft(this, 2000);
             Canvas.SetTop(this, 1515 - GlobalValue.DefHeight);
-            Background = Brushes.Transparent;
+            Background = new SolidColorBrush(Colors.Transparent);
 
             EleDrawerList = new List<UC_ElementDrawer>();
             DimList = new List<UC_DimensionPanel>();
@@ -83,7 +83,7 @@ namespace RoadSectionDesign.UserControls
             RightSideView = new UC_SideView(this);
             RightSideView.svItem = new SideViewsItem() { SideViewType = SideViewType.House, SideViewDirection = HorizontalDirection.Right };
             CenterLine = new Line();
-            CenterLine.Stroke = Brushes.Red;
+            CenterLine.Stroke = new SolidColorBrush(Colors.Red);
             CenterLine.StrokeDashArray = new DoubleCollection(new double[] { 12, 4, 2, 4 });
             CenterLine.IsHitTestVisible = false;
             CenterLine.Visibility = Visibility.Collapsed;
@@ -96,7 +96,7 @@ namespace RoadSectionDesign.UserControls
 
             #region 元素编辑面板
             dialogPanelGrid = new Grid();
-            dialogPanelGrid.Background = Brushes.White;
+            dialogPanelGrid.Background = new SolidColorBrush(Colors.White);
             NameScope.SetNameScope(dialogPanelGrid, new NameScope());
             Panel.SetZIndex(dialogPanelGrid, 17);
             StackPanel stackPanel = new StackPanel() { Orientation = Orientation.Horizontal };
@@ -115,10 +115,10 @@ namespace RoadSectionDesign.UserControls
             #endregion
 
             sideViewDialogPanelGrid = new Grid();
-            sideViewDialogPanelGrid.Background = Brushes.White;
+            sideViewDialogPanelGrid.Background = new SolidColorBrush(Colors.White);
             Panel.SetZIndex(sideViewDialogPanelGrid, 17);
 
-            borderOutside = new Rectangle() { Stroke = Brushes.OrangeRed, StrokeThickness = 2, IsHitTestVisible = false };
+            borderOutside = new Rectangle() { Stroke = new SolidColorBrush(Colors.OrangeRed), StrokeThickness = 2, IsHitTestVisible = false };
             borderOutside.StrokeDashArray = new DoubleCollection(new double[] { 4, 2 });
 
             //编辑器的事件
@@ -449,7 +449,7 @@ namespace RoadSectionDesign.UserControls
             catch { }
             Grid grid = new Grid();
             grid.Children.Add(icon);
-            grid.Children.Add(new Rectangle() { Fill = Brushes.White, Opacity = 0 });
+            grid.Children.Add(new Rectangle() { Fill = new SolidColorBrush(Colors.White), Opacity = 0 });
             Button button = new Button() { Name = name, Content = grid, Tag = typicalDrawer, Margin = new Thickness(1) };
             button.Click += new RoutedEventHandler(AttachButton_Click);
             stackPanel_AttachButtons.Children.Add(button);

@@ -123,14 +123,14 @@ namespace RoadSectionDesign.UserControls
             arrow.Height = 100;
             Path linePath = new Path();
             linePath.Data = Geometry.Parse(line);
-            linePath.Stroke = Brushes.White;
+            linePath.Stroke = new SolidColorBrush(Colors.White);
             linePath.StrokeThickness = 10;
             arrow.Children.Add(linePath);
             if (head != "")
             {
                 Path headPath = new Path();
                 headPath.Data = Geometry.Parse(head);
-                headPath.Fill = Brushes.White;
+                headPath.Fill = new SolidColorBrush(Colors.White);
                 arrow.Children.Add(headPath);
             }
             return arrow;

@@ -23,6 +23,10 @@ namespace RoadSectionDesign.UserControls
         /// 选中时的高亮矩形
         /// </summary>
         private Rectangle recShow = new Rectangle();
+        /// <summary>
+        /// 编辑器中显示图片序号的文本
+        /// </summary>
+        private TextBlock textBlock_Index;
         private bool isSelected;
         /// <summary>
         /// 是否被选中（高亮显示）
@@ -42,7 +46,7 @@ namespace RoadSectionDesign.UserControls
         {
             this.owner = owner;
             //类型为无时仍可点击选中
-            Background = Brushes.Transparent;
+            Background = new SolidColorBrush(Colors.Transparent);
             recShow.Fill = new SolidColorBrush(Color.FromRgb(128, 192, 255));
             recShow.Stroke = new SolidColorBrush(Color.FromRgb(48, 128, 255));
             recShow.IsHitTestVisible = false;
@@ -123,8 +127,8 @@ namespace RoadSectionDesign.UserControls
             StackPanel stackPanel = new StackPanel();
             stackPanel.Width = 160;
             Border border = new Border();
-            border.Background = Brushes.White;
-            border.BorderBrush = Brushes.Gray;
+            border.Background = new SolidColorBrush(Colors.White);
+            border.BorderBrush = new SolidColorBrush(Colors.Gray);
             border.BorderThickness = new Thickness(1);
             border.Padding = new Thickness(5);
             border.Child = stackPanel;
@@ -142,7 +146,7 @@ namespace RoadSectionDesign.UserControls
             stackPanel.Children.Add(new TextBlock() { Text = "图片" });
             StackPanel imgPanel = new StackPanel() { Orientation = Orientation.Horizontal };
             Button button_Prev = new Button() { Content = "<", Width = 30 };
-            TextBlock textBlock_Index = new TextBlock() { Width = 40, TextAlignment = TextAlignment.Center, VerticalAlignment = VerticalAlignment.Center };
+            textBlock_Index = new TextBlock() { Width = 40, TextAlignment = TextAlignment.Center, VerticalAlignment = VerticalAlignment.Center };
             Button button_Next = new Button() { Content = ">", Width = 30 };
             textBlock_Index.Text = svItem.GetSelectedImageIndex(styleIndex).ToString();
             imgPanel.Children.Add(button_Prev);
@@ -158,49 +162,61 @@ namespace RoadSectionDesign.UserControls
             Slider slider_Retreat = CreateSlider(0, 15, svItem.Retreat);
             stackPanel.Children.Add(slider_Retreat);
 
-            comboBox_Type.SelectionChanged += delegate
+            comboBox_Type.SelectionChanged += new SelectionChangedEventHandler(comboBox_Type_SelectionChanged);
+            button_Prev.Click += new RoutedEventHandler(button_Prev_Click);
+            button_Next.Click += new RoutedEventHandler(button_Next_Click);
+            slider_Height.ValueChanged += new RoutedPropertyChangedEventHandler<double>(slider_Height_ValueChanged);
+            slider_Retreat.ValueChanged += new RoutedPropertyChangedEventHandler<double>(slider_Retreat_ValueChanged);
+        }
+
+        void comboBox_Type_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            svItem.SideViewType = (SideViewType)((ComboBox)sender).SelectedIndex;
+            textBlock_Index.Text = svItem.GetSelectedImageIndex(owner.StylePara.DrawStyleIndex).ToString();
+            owner.DrawSidesView();
+        }
+
+        void button_Prev_Click(object sender, RoutedEventArgs e)
+        {
+            SideViewImage svImage = svItem.GetCurrentSideViewImage(owner.StylePara.DrawStyleIndex);
+            if (svImage.ImageIndex > 0)
             {
-                svItem.SideViewType = (SideViewType)comboBox_Type.SelectedIndex;
-                textBlock_Index.Text = svItem.GetSelectedImageIndex(styleIndex).ToString();
-                owner.DrawSidesView();
-            };
-            button_Prev.Click += delegate
-            {
-                SideViewImage svImage = svItem.GetCurrentSideViewImage(styleIndex);
-                if (svImage.ImageIndex > 0)
-                {
-                    svImage.ImageIndex--;
-                    textBlock_Index.Text = svImage.ImageIndex.ToString();
-                    owner.DrawSidesView();
-                }
-            };
-            button_Next.Click += delegate
-            {
-                SideViewImage svImage = svItem.GetCurrentSideViewImage(styleIndex);
-                //下一张图片存在时才切换
-                try
-                {
-                    GlobalValue.GetSideViewWidth(styleIndex, svItem.SideViewType, svImage.ImageIndex + 1);
-                }
-                catch
-                {
-                    return;
-                }
-                svImage.ImageIndex++;
+                svImage.ImageIndex--;
                 textBlock_Index.Text = svImage.ImageIndex.ToString();
                 owner.DrawSidesView();
-            };
-            slider_Height.ValueChanged += delegate
-            {
-                svItem.SVHeight = slider_Height.Value;
-                owner.DrawSidesView();
-            };
-            slider_Retreat.ValueChanged += delegate
-            {
-                svItem.Retreat = slider_Retreat.Value;
-                owner.DrawSidesView();
-            };
+            }
         }
+
+        void button_Next_Click(object sender, RoutedEventArgs e)
+        {
+            int styleIndex = owner.StylePara.DrawStyleIndex;
+            SideViewImage svImage = svItem.GetCurrentSideViewImage(styleIndex);
+            //下一张图片存在时才切换
+            try
+            {
+                GlobalValue.GetSideViewWidth(styleIndex, svItem.SideViewType, svImage.ImageIndex + 1);
+            }
+            catch
+            {
+                return;
+            }
+            svImage.ImageIndex++;
+            textBlock_Index.Text = svImage.ImageIndex.ToString();
+            owner.DrawSidesView();
+        }
+
+        void slider_Height_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+        {
+            svItem.SVHeight = e.NewValue;
+            owner.DrawSidesView();
+        }
+
+        void slider_Retreat_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+        {
+            svItem.Retreat = e.NewValue;
+            owner.DrawSidesView();
+        }
+
         private Slider CreateSlider(double min, double max, double value)
         {
             Slider slider = new Slider();

@@ -56,7 +56,7 @@ namespace RoadSectionDesign.UserControls
             parentCanvas = parent;
             //没有背景的画布接收不到鼠标事件
             if (parentCanvas.Background == null)
-                parentCanvas.Background = Brushes.Transparent;
+                parentCanvas.Background = new SolidColorBrush(Colors.Transparent);
             parentCanvas.MouseWheel += new MouseWheelEventHandler(parentCanvas_MouseWheel);
             parentCanvas.MouseDown += new MouseButtonEventHandler(parentCanvas_MouseDown);
             parentCanvas.MouseMove += new MouseEventHandler(parentCanvas_MouseMove);
