@@ -23,6 +23,14 @@ namespace RoadSectionDesign.Tests
         }
 
         [Fact]
+        public void NoServerUserInformationIsEmpty()
+        {
+            SoftUerInformationDao dao = new SoftUerInformationDao();
+            Assert.Empty(dao.FindAll("nobody"));
+            Assert.Null(dao.Select("Legal", "nobody"));
+        }
+
+        [Fact]
         public void NoServerUserIsNotKnownIllegal()
         {
             Assert.True(new GetUserInformation().Legal());

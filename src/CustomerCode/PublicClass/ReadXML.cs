@@ -113,7 +113,7 @@ namespace CustomerCode.PublicClass
         /// </summary>
         public bool GetXmlNodeByArrtibute(XmlElement xe, string attr, string compare)
         {
-            if (this.GetAttribute(xe, compare) == attr)
+            if (this.GetAttribute(xe, attr) == compare)
             {
                 return true;
             }

@@ -26,7 +26,7 @@ namespace CustomerCode.PublicClass
             string sql = "SELECT "+str+" FROM UserInformation WHERE UserName=@UserName ORDER BY ID ASC";
             SqlParameter[] prams = { new SqlParameter("@UserName", UserName) };
 
-            DataTable dt = SQLHelper.GetTable(sql, prams);
+            DataTable dt = SQLHelper.GetTable(sql, prams) ?? new DataTable();//查询失败时按无记录处理
 
             if (dt.Rows.Count > 0)
             {
@@ -48,7 +48,7 @@ namespace CustomerCode.PublicClass
             string sql = "SELECT * FROM UserInformation WHERE UserName=@UserName ORDER BY ID ASC";
             SqlParameter[] prams = { new SqlParameter("@UserName", UserName) };
 
-            DataTable dt = SQLHelper.GetTable(sql, prams);
+            DataTable dt = SQLHelper.GetTable(sql, prams) ?? new DataTable();//查询失败时按无记录处理
 
             UerInformation[] info = new UerInformation[dt.Rows.Count];
 

@@ -25,7 +25,7 @@ namespace CustomerCode.PublicClass
             {
                 new SqlParameter("@UserName",UserName)
             };//加载参数
-            DataTable dt = SQLHelper.GetTable(sql, para);
+            DataTable dt = SQLHelper.GetTable(sql, para) ?? new DataTable();//查询失败时按无记录处理
 
             // When a user has several rows, the one with the lowest ID is returned; with no rows,
             // the result is null.
@@ -51,7 +51,7 @@ namespace CustomerCode.PublicClass
                 new SqlParameter("@UserName",UserName)
             };//加载参数
             //加载Datatable
-            DataTable dt = SQLHelper.GetTable(sql, para);
+            DataTable dt = SQLHelper.GetTable(sql, para) ?? new DataTable();//查询失败时按无记录处理
             //加载UseSoftRecord[]对象
             UseSoftRecord[] usr = new UseSoftRecord[dt.Rows.Count];
             //遍历数组dt
@@ -77,6 +77,7 @@ namespace CustomerCode.PublicClass
             UseSoftRecord usr = new UseSoftRecord();
             // For string columns, DBNull.ToString() gives "", so NULL becomes an empty string.
             usr.UserName = row["UserName"].ToString();
+            usr.RoadName = row["RoadName"].ToString();
             usr.RedLines = Convert.ToDouble(row["RedLines"]);
             usr.RoadNum = Convert.ToInt32(row["RoadNum"]);
             usr.ComponentNum = Convert.ToInt32(row["ComponentNum"]);
