@@ -403,8 +403,9 @@ namespace RoadSectionDesign
             }
 
             // A roadway strip counts as the element it stands for, so a strip next to a vehicle
-            // lane still gives a vehicle–vehicle belt (type 11).
-            if (typeList[0] == typeof(VehicleElement) && typeList[1] == typeof(VehicleElement))
+            // lane still gives a vehicle–vehicle belt (type 11); two lanes side by side are told
+            // apart by direction below.
+            if (typeList[0] == typeof(VehicleElement) && typeList[1] == typeof(VehicleElement) && !(se1 is VehicleElement && se2 is VehicleElement))
             {
                 return 11;
             }
@@ -653,8 +654,8 @@ namespace RoadSectionDesign
             bool isCycle = false;
             if (remainder > 0) isCycle = true;
             // Each pass adds 1 to type 11 and 0.5 to the other types while the remainder is
-            // positive; the element reached after it drops to zero or below absorbs the negative
-            // amount, so the total lands exactly on the red line.
+            // positive; the first element reached after it drops to zero or below absorbs the
+            // negative amount, so the total lands exactly on the red line.
             while (isCycle)
             {
                 List<SectionElement> lsPass = new List<SectionElement>();
@@ -680,6 +681,7 @@ namespace RoadSectionDesign
                             {
                                 isCycle = false;
                                 item.EleWidth += remainder;
+                                remainder = 0;
                             }
                         }
                         else if (item.EleType == 12 || item.EleType == 13 || item.EleType == 15)
@@ -693,6 +695,7 @@ namespace RoadSectionDesign
                             {
                                 isCycle = false;
                                 item.EleWidth += remainder;
+                                remainder = 0;
                             }
                         }
                     }
