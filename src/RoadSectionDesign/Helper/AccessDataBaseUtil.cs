@@ -117,16 +117,15 @@ namespace RoadSectionDesign.Helper
                 _oleCommand.CommandText = strSql;
                 _oleCommand.Connection = _oleConnection;
                 _oleReader = _oleCommand.ExecuteReader();
-                // _dt is only replaced on success, so a failing query returns the table from the
-                // previous successful query, or null if there was none.
                 _dt = CovertOleDbReaderToDataTable(ref _oleReader);
                 _oleReader.Close();
                 _oleReader.Dispose();
             }
             catch (Exception ex)
             {
-                // Errors are written to the console only, so callers never receive the exception.
+                // Errors are written to the console only; a failing query returns null.
                 System.Console.WriteLine(ex.ToString());
+                _dt = null;
             }
             finally
             {
@@ -144,7 +143,7 @@ namespace RoadSectionDesign.Helper
         /// <returns></returns>
         public int ExecuteSql(string strSql)
         {
-            // Returns the number of affected rows, or 0 on failure. CreateConn must be called
+            // Returns the number of affected rows, or -1 on failure. CreateConn must be called
             // first, because this method has no null check like the one in DbSql.
             int result = 0;
             try
@@ -161,7 +160,7 @@ namespace RoadSectionDesign.Helper
             catch (Exception ex)
             {
                 System.Console.WriteLine(ex.ToString());
-                return result;
+                return -1;
             }
             finally
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using RoadSectionDesign.Model;
@@ -145,8 +146,8 @@ namespace RoadSectionDesign.Helper
         }
 
         /// <summary>
-        /// Only the name is quoted and escaped. Numbers are concatenated with their default
-        /// ToString, so the current culture decides the decimal separator written into the SQL.
+        /// Only the name is quoted and escaped. Widths are written with the invariant culture, so
+        /// the decimal separator in the SQL is always a point.
         /// </summary>
         public int UpdateRoadFeature(RoadRankInfo roadFeature)
         {
@@ -157,24 +158,24 @@ namespace RoadSectionDesign.Helper
                          " , TrafficLane_Min=" + roadFeature.TrafficLaneMin +
                          " , TrafficLane_Max=" + roadFeature.TrafficLaneMax +
                          " , RedLine=" + roadFeature.RedLine +
-                         " , PedestrianLane_Min=" + roadFeature.PedestrianLaneMin +
-                         " , PedestrianLane_Max=" + roadFeature.PedestrianLaneMax +
-                         " , NonMotorizedLane_Min=" + roadFeature.NonMotorizedLaneMin +
-                         " , NonMotorizedLane_Max=" + roadFeature.NonMotorizedLaneMax +
-                         " , GeneralRoadLane_Min=" + roadFeature.GeneralRoadLaneMin +
-                         " , GeneralRoadLane_Max=" + roadFeature.GeneralRoadLaneMax +
-                         " , BigLane_Min=" + roadFeature.BigLaneMin +
-                         " , BigLane_Max=" + roadFeature.BigLaneMax +
-                         " , TotalBusway_Min=" + roadFeature.TotalBuswayMin +
-                         " , TotalBusway_Max=" + roadFeature.TotalBuswayMax +
-                         " , CrossIntersectionRoad_Min=" + roadFeature.CrossIntersectionRoadMin +
-                         " , CrossIntersectionRoad_Max=" + roadFeature.CrossIntersectionRoadMax +
-                         " , BusHarbourRoad_Min=" + roadFeature.BusHarbourRoadMin +
-                         " , BusHarbourRoad_Max=" + roadFeature.BusHarbourRoadMax +
-                         " , OrdinaryBusStation_Min=" + roadFeature.OrdinaryBusStationMin +
-                         " , OrdinaryBusStation_Max=" + roadFeature.OrdinaryBusStationMax +
-                         " , BRT_Station_Min=" + roadFeature.BrtStationMin +
-                         " , BRT_Station_Max=" + roadFeature.BrtStationMax +
+                         " , PedestrianLane_Min=" + roadFeature.PedestrianLaneMin.ToString(CultureInfo.InvariantCulture) +
+                         " , PedestrianLane_Max=" + roadFeature.PedestrianLaneMax.ToString(CultureInfo.InvariantCulture) +
+                         " , NonMotorizedLane_Min=" + roadFeature.NonMotorizedLaneMin.ToString(CultureInfo.InvariantCulture) +
+                         " , NonMotorizedLane_Max=" + roadFeature.NonMotorizedLaneMax.ToString(CultureInfo.InvariantCulture) +
+                         " , GeneralRoadLane_Min=" + roadFeature.GeneralRoadLaneMin.ToString(CultureInfo.InvariantCulture) +
+                         " , GeneralRoadLane_Max=" + roadFeature.GeneralRoadLaneMax.ToString(CultureInfo.InvariantCulture) +
+                         " , BigLane_Min=" + roadFeature.BigLaneMin.ToString(CultureInfo.InvariantCulture) +
+                         " , BigLane_Max=" + roadFeature.BigLaneMax.ToString(CultureInfo.InvariantCulture) +
+                         " , TotalBusway_Min=" + roadFeature.TotalBuswayMin.ToString(CultureInfo.InvariantCulture) +
+                         " , TotalBusway_Max=" + roadFeature.TotalBuswayMax.ToString(CultureInfo.InvariantCulture) +
+                         " , CrossIntersectionRoad_Min=" + roadFeature.CrossIntersectionRoadMin.ToString(CultureInfo.InvariantCulture) +
+                         " , CrossIntersectionRoad_Max=" + roadFeature.CrossIntersectionRoadMax.ToString(CultureInfo.InvariantCulture) +
+                         " , BusHarbourRoad_Min=" + roadFeature.BusHarbourRoadMin.ToString(CultureInfo.InvariantCulture) +
+                         " , BusHarbourRoad_Max=" + roadFeature.BusHarbourRoadMax.ToString(CultureInfo.InvariantCulture) +
+                         " , OrdinaryBusStation_Min=" + roadFeature.OrdinaryBusStationMin.ToString(CultureInfo.InvariantCulture) +
+                         " , OrdinaryBusStation_Max=" + roadFeature.OrdinaryBusStationMax.ToString(CultureInfo.InvariantCulture) +
+                         " , BRT_Station_Min=" + roadFeature.BrtStationMin.ToString(CultureInfo.InvariantCulture) +
+                         " , BRT_Station_Max=" + roadFeature.BrtStationMax.ToString(CultureInfo.InvariantCulture) +
                          " , IsExist_PedestrianLane=" + roadFeature.IsExistPedestrianLane +
                          " , IsExist_NonMotorizedLane=" + roadFeature.IsExistNonMotorizedLane +
                          " where ID=" + roadFeature.Id;
@@ -218,24 +219,24 @@ namespace RoadSectionDesign.Helper
                          + roadFeature.TrafficLaneMin + ","
                          + roadFeature.TrafficLaneMax + ","
                          + roadFeature.RedLine + ","
-                         + roadFeature.PedestrianLaneMin + ","
-                         + roadFeature.PedestrianLaneMax + ","
-                         + roadFeature.NonMotorizedLaneMin + ","
-                         + roadFeature.NonMotorizedLaneMax + ","
-                         + roadFeature.GeneralRoadLaneMin + ","
-                         + roadFeature.GeneralRoadLaneMax + ","
-                         + roadFeature.BigLaneMin + ","
-                         + roadFeature.BigLaneMax + "," +
-                         roadFeature.TotalBuswayMin + "," +
-                         roadFeature.TotalBuswayMax + "," +
-                         roadFeature.CrossIntersectionRoadMin + "," +
-                         roadFeature.CrossIntersectionRoadMax + "," +
-                         roadFeature.BusHarbourRoadMin + "," +
-                         roadFeature.BusHarbourRoadMax + "," +
-                         roadFeature.OrdinaryBusStationMin + "," +
-                         roadFeature.OrdinaryBusStationMax + "," +
-                         roadFeature.BrtStationMin + "," +
-                         roadFeature.BrtStationMax + "," +
+                         + roadFeature.PedestrianLaneMin.ToString(CultureInfo.InvariantCulture) + ","
+                         + roadFeature.PedestrianLaneMax.ToString(CultureInfo.InvariantCulture) + ","
+                         + roadFeature.NonMotorizedLaneMin.ToString(CultureInfo.InvariantCulture) + ","
+                         + roadFeature.NonMotorizedLaneMax.ToString(CultureInfo.InvariantCulture) + ","
+                         + roadFeature.GeneralRoadLaneMin.ToString(CultureInfo.InvariantCulture) + ","
+                         + roadFeature.GeneralRoadLaneMax.ToString(CultureInfo.InvariantCulture) + ","
+                         + roadFeature.BigLaneMin.ToString(CultureInfo.InvariantCulture) + ","
+                         + roadFeature.BigLaneMax.ToString(CultureInfo.InvariantCulture) + "," +
+                         roadFeature.TotalBuswayMin.ToString(CultureInfo.InvariantCulture) + "," +
+                         roadFeature.TotalBuswayMax.ToString(CultureInfo.InvariantCulture) + "," +
+                         roadFeature.CrossIntersectionRoadMin.ToString(CultureInfo.InvariantCulture) + "," +
+                         roadFeature.CrossIntersectionRoadMax.ToString(CultureInfo.InvariantCulture) + "," +
+                         roadFeature.BusHarbourRoadMin.ToString(CultureInfo.InvariantCulture) + "," +
+                         roadFeature.BusHarbourRoadMax.ToString(CultureInfo.InvariantCulture) + "," +
+                         roadFeature.OrdinaryBusStationMin.ToString(CultureInfo.InvariantCulture) + "," +
+                         roadFeature.OrdinaryBusStationMax.ToString(CultureInfo.InvariantCulture) + "," +
+                         roadFeature.BrtStationMin.ToString(CultureInfo.InvariantCulture) + "," +
+                         roadFeature.BrtStationMax.ToString(CultureInfo.InvariantCulture) + "," +
                          roadFeature.IsExistPedestrianLane + "," +
                          roadFeature.IsExistNonMotorizedLane + ")";
 
@@ -302,7 +303,7 @@ namespace RoadSectionDesign.Helper
             {
                  // Each per-column query only decides, through a null check, whether that column's
                  // list is added.
-                 var sqlstr = "select Type,Style" + (j).ToString() + " from ElementWidth";
+                 var sqlstr = "select Type,Style" + (j - 1).ToString() + " from ElementWidth";
                 var temp = _db.DbSql(sqlstr);
                 if (temp != null)
                 {

@@ -151,8 +151,7 @@ namespace RoadSectionDesign.Helper
         public static Boolean ComparaEty(object from, object to, String[] strArray)
         {
             // Values are compared by their ToString text, and names listed in strArray are
-            // skipped. A null value throws inside the try and is caught, so that property counts
-            // as equal.
+            // skipped. A null value differs from any non-null one.
             Boolean isSame = true;
             PropertyInfo[] property1 = from.GetType().GetProperties();
             PropertyInfo[] property2 = to.GetType().GetProperties();
@@ -163,10 +162,9 @@ namespace RoadSectionDesign.Helper
             {
                 for (int j = 0; j < cols2; j++)
                 {
-                    // This loop only controls whether the body runs: the break makes it run at
-                    // most once per property pair. When strArray is empty it never runs, nothing
-                    // is compared, and the result is true.
-                    for (int n = 0; n < strArray.Length; n++)
+                    // This loop only controls whether the body runs: the break makes it run
+                    // once per pair of same-named properties, also when strArray is empty.
+                    for (int n = 0; n <= strArray.Length; n++)
                     {
                         if (property2[j].Name == property1[i].Name)
                         {
@@ -174,7 +172,9 @@ namespace RoadSectionDesign.Helper
                             {
                                 if (Array.IndexOf(strArray, property2[j].Name) < 0)
                                 {
-                                    if (property1[i].GetValue(from, null).ToString() != property2[j].GetValue(to, null).ToString())
+                                    object value1 = property1[i].GetValue(from, null);
+                                    object value2 = property2[j].GetValue(to, null);
+                                    if (Convert.ToString(value1) != Convert.ToString(value2) || (value1 == null) != (value2 == null))
                                     {
                                         isSame = false;
                                     }

@@ -10,7 +10,7 @@ namespace RoadSectionDesign.Helper
     class ImageOutput
     {
         /// <summary>
-        /// IsSaved becomes true when the user confirms the dialog; callers read it after the call.
+        /// IsSaved is true when the user confirmed the last dialog; callers read it after the call.
         /// </summary>
         public bool IsSaved = false;
         /// <summary>
@@ -37,6 +37,7 @@ namespace RoadSectionDesign.Helper
                 dialog.FileName = GlobalValue.RoadSection.RoadInputPara.Name;//默认文件名
             // The .png extension is added when the user types a name without one.
             dialog.DefaultExt = ".png";//默认后缀名
+            IsSaved = false;
             if (dialog.ShowDialog() == true)
             {
                 IsSaved = true;
@@ -48,11 +49,12 @@ namespace RoadSectionDesign.Helper
                 //生成文件
                 string extension = Path.GetExtension(filePath);
                 BitmapEncoder encoder = null;
-                // The encoder is chosen by the extension exactly as typed. A case-sensitive match
-                // means ".PNG" or ".jpeg" reaches the default branch and throws.
-                switch (extension)
+                // The encoder is chosen by the extension in any case; ".jpeg" and ".tiff" are
+                // taken too.
+                switch (extension.ToLowerInvariant())
                 {
                     case ".jpg":
+                    case ".jpeg":
                         encoder = new JpegBitmapEncoder();
                         break;
                     case ".png":
@@ -65,6 +67,7 @@ namespace RoadSectionDesign.Helper
                         encoder = new GifBitmapEncoder();
                         break;
                     case ".tif":
+                    case ".tiff":
                         encoder = new TiffBitmapEncoder();
                         break;
                     default:
@@ -96,6 +99,7 @@ namespace RoadSectionDesign.Helper
             // Unlike the Canvas overload, no default file name is offered here.
             dialog.Filter = "PNG文件(*.png)|*.png|JPG文件(*.jpg)|*.jpg|BMP文件(*.bmp)|*.bmp|GIF文件(*.gif)|*.gif|TIF文件(*.tif)|*.tif";
             dialog.DefaultExt = ".png";//默认后缀名
+            IsSaved = false;
             if (dialog.ShowDialog() == true)
             {
                 IsSaved = true;
@@ -108,9 +112,10 @@ namespace RoadSectionDesign.Helper
                 //生成文件
                 string extension = Path.GetExtension(filePath);
                 BitmapEncoder encoder = null;
-                switch (extension)
+                switch (extension.ToLowerInvariant())
                 {
                     case ".jpg":
+                    case ".jpeg":
                         encoder = new JpegBitmapEncoder();
                         break;
                     case ".png":
@@ -123,6 +128,7 @@ namespace RoadSectionDesign.Helper
                         encoder = new GifBitmapEncoder();
                         break;
                     case ".tif":
+                    case ".tiff":
                         encoder = new TiffBitmapEncoder();
                         break;
                     default:

@@ -50,7 +50,7 @@ namespace RoadSectionDesign.Model
                 else if (FillImagePath.Contains("BrickGray")) { return "灰色砖块"; }
                 else if (FillImagePath.Contains("BrickRed")) { return "红色砖块"; }
                 else if (FillImagePath.Contains("StoneDark")) { return "深色石块"; }
-                else if (FillImagePath.Contains("StoneLight")) { return "浅色砖块"; }
+                else if (FillImagePath.Contains("StoneLight")) { return "浅色石块"; }
                 else if (FillImagePath.Contains("Wood")) { return "木纹"; }
                 else if (FillImagePath.Contains("Cement")) { return "水泥"; }
                 else if (FillImagePath.Contains("Earth")) { return "泥土"; }
