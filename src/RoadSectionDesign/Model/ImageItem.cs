@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -31,6 +33,11 @@ namespace RoadSectionDesign.Model
         double _dpix;
         double _dpiy;
         string _format;
+        /// <summary>
+        /// 索引格式图片的调色板，每个颜色依次存A、R、G、B；旧文件中没有
+        /// </summary>
+        [OptionalField]
+        byte[] _palette;
         public string Format
         {
             get { return _format; }
@@ -68,8 +75,8 @@ namespace RoadSectionDesign.Model
             get { return _bytePerPixel; }
         }
         /// <summary>
-        /// Captures the raw pixels so the image can be serialized; the stride assumes no row
-        /// padding and a whole number of bytes per pixel.
+        /// Captures the raw pixels, and the palette of an indexed image, so the image can be
+        /// serialized; the stride assumes no row padding.
         /// </summary>
         public ImageItem(BitmapSource image)
         {
@@ -77,11 +84,23 @@ namespace RoadSectionDesign.Model
             _height = image.PixelHeight;
             // Formats below 8 bits per pixel give 0 here.
             _bytePerPixel = image.Format.BitsPerPixel / 8;
-            _stride = _width * _bytePerPixel;
+            _stride = (_width * image.Format.BitsPerPixel + 7) / 8;
             _pixls = new byte[_stride * _height];
             _dpix = image.DpiX;
             _dpiy = image.DpiY;
             _format = image.Format.ToString();
+            if (image.Palette != null)
+            {
+                _palette = new byte[image.Palette.Colors.Count * 4];
+                for (int i = 0; i < image.Palette.Colors.Count; i++)
+                {
+                    Color c = image.Palette.Colors[i];
+                    _palette[i * 4] = c.A;
+                    _palette[i * 4 + 1] = c.R;
+                    _palette[i * 4 + 2] = c.G;
+                    _palette[i * 4 + 3] = c.B;
+                }
+            }
             image.CopyPixels(_pixls, _stride, 0);
         }
         public byte[] GetPixel(int x, int y)
@@ -123,9 +142,17 @@ namespace RoadSectionDesign.Model
         }
         public BitmapSource ToBitmapSource()
         {
+            BitmapPalette palette = null;
+            if (_palette != null)
+            {
+                List<Color> colors = new List<Color>();
+                for (int i = 0; i < _palette.Length; i += 4)
+                    colors.Add(Color.FromArgb(_palette[i], _palette[i + 1], _palette[i + 2], _palette[i + 3]));
+                palette = new BitmapPalette(colors);
+            }
             return BitmapSource.Create(
                      Width, Height, _dpix,
-                     _dpiy, GetFormat(), null,
+                     _dpiy, GetFormat(), palette,
                      Pixels, Stride);
         }
         /// <summary>

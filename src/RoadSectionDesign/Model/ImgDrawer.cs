@@ -281,9 +281,10 @@ namespace RoadSectionDesign.Model
             }
             else if (priDrawDetail.DrawArrayImgMode == DrawArrayImgMode.DrawByCount)
             {
-                // Ratio is worked out again from the requested count; if it equals MinRatio the
+                // Ratio is worked out again from the requested count and the scaled image width,
+                // so a later ratio-mode draw gives the same count; if it equals MinRatio the
                 // fitted count is used instead.
-                priDrawDetail.Ratio = (uc.EleWidthPx / priDrawDetail.Count) / ei.ImgWidth;
+                priDrawDetail.Ratio = (uc.EleWidthPx / priDrawDetail.Count) / ActualImgWidth;
 
                 if (priDrawDetail.Ratio == priDrawDetail.MinRatio)
                 {

@@ -480,14 +480,18 @@ namespace RoadSectionDesign.Model
 
         public void DeleteEventHandler(object sender, RoutedEventArgs e)
         {
-            // SelectedItems is rebuilt on each pass. This only takes items off the canvas and
-            // leaves them in ItemList, so they still show up in ItemList-based queries and in
-            // InsertItems.
+            // SelectedItems is rebuilt from ItemList on each pass, so each item is taken off the
+            // canvas and out of ItemList, and the i-- keeps the next selected item from being
+            // skipped.
             for (int i = 0; i < SelectedItems.Count; i++)
             {
-                Canva1.Children.Remove(SelectedItems[i]);
+                ContentControl item = SelectedItems[i];
+                Canva1.Children.Remove(item);
+                ItemList.Remove(item);
+                i--;
             }
             uc_TextManager.Visibility = Visibility.Hidden;
+            edit_Panel.Visibility = Visibility.Hidden;
         }
 
         public void SelectedTextItemsChangeHandler(object sender, RoutedEventArgs e)
@@ -619,25 +623,25 @@ namespace RoadSectionDesign.Model
                 }
                 else if (border_Old.Child is Canvas)
                 {
-                    // The copy reuses the source's UDimItem instance and moves its start to the
-                    // old control's position, so the original and the copy share one dimension
-                    // object.
-                    UDimItem dimItem = (UDimItem)border_Old.Tag;
+                    // The copy gets its own UDimItem with the source's direction, style and points,
+                    // so the original keeps its own dimension object.
+                    UDimItem dimItem_Old = (UDimItem)border_Old.Tag;
+                    UDimItem dimItem = new UDimItem(dimItem_Old.UDimDirection, Canva1, dimItem_Old.Dimstyle_);
+                    dimItem.PointList = new List<Point>(dimItem_Old.PointList);
                     dimItem.StartX = Canvas.GetLeft(control_Old);
                     dimItem.StartY = Canvas.GetTop(control_Old);
                     var newBorder = dimItem.DrawUDim();
                     newBorder.IsHitTestVisible = false;
 
                     newBorder.Tag = dimItem;
+                    // The control created at the top of the method takes the dimension through
+                    // DimTempContentControl, and the result becomes the new selection.
                     if (DimTempContentControl == null)
-                        DimTempContentControl = CreateDesignerItemControl();
+                        DimTempContentControl = control_New;
                     if (!Canva1.Children.Contains(DimTempContentControl))
                         Canva1.Children.Add(DimTempContentControl);
                     DrawUDimContentControl(dimItem);
                     EndUDimItemAdding();
-                    // The dimension path builds its own control through DimTempContentControl, so
-                    // the control created at the top of the method is left on the canvas and the
-                    // result becomes the new selection.
                     control_New = LastSelectedItem;
                 }
 

@@ -41,13 +41,14 @@ namespace RoadSectionDesign.Model
             get
             {
                 // A positive type overwrites the stored belt type on every read, so a value set
-                // through the setter survives only while EleType is 0 or less. Type 16 and any
-                // unlisted type read back as Unkown.
+                // through the setter survives only while EleType is 0 or less. Types 11 and 16
+                // read back as Center; any unlisted type reads back as Unkown.
                 if(this.EleType>0)
                 {
                     switch (this.EleType)
                     {
                         case 11:
+                        case 16:
                             isoBeltType = IsoBeltType.Center;
                             break;
                         case 12:

@@ -70,12 +70,15 @@ namespace RoadSectionDesign.Model
         public void InitImgDrawer()
         {
             #region 根据断面元素类型初始化元素绘制器
-            // Ten fresh detail slots are created each time, replacing any earlier details; drawers
-            // index into slots 0 to 3 only.
-            SecEle.PubDrawDetailList = new List<PublicImgDrawDetail>();
-            for (int i = 0; i < 10; i++)
+            // The element's ten detail slots are shared by the managers of every style; they are
+            // created here only when the element has none. Drawers index into slots 0 to 3 only.
+            if (SecEle.PubDrawDetailList == null)
             {
-                PubDrawDetailList.Add(new PublicImgDrawDetail());
+                SecEle.PubDrawDetailList = new List<PublicImgDrawDetail>();
+                for (int i = 0; i < 10; i++)
+                {
+                    PubDrawDetailList.Add(new PublicImgDrawDetail());
+                }
             }
             ImgDrawerList = new List<TypicalEleImgDrawer>();
             // EleType selects which drawers exist; types with no case, or with empty cases, get no

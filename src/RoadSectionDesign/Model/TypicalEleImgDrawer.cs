@@ -870,8 +870,7 @@ namespace RoadSectionDesign.Model
         }
 
         /// <summary>
-        /// Only Id, Name, Rank and RedLineLength are restored, so LaneNo, InLaneNo and OutLaneNo
-        /// come back as 0 after a round trip.
+        /// Files written before the lane counts were saved lack them, so they stay 0 there.
         /// </summary>
         protected RoadInputPara(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
         {
@@ -879,6 +878,16 @@ namespace RoadSectionDesign.Model
             Name = info.GetString("Name"); 
             Rank=(RoadRankInfo)info.GetValue("Rank",typeof(RoadRankInfo));
             RedLineLength = info.GetDouble("RedLineLength");
+            //旧版本文件中没有车道数
+            try
+            {
+                LaneNo = info.GetInt32("LaneNo");
+                InLaneNo = info.GetInt32("InLaneNo");
+                OutLaneNo = info.GetInt32("OutLaneNo");
+            }
+            catch (System.Runtime.Serialization.SerializationException)
+            {
+            }
         }
 
         /// <summary>
@@ -890,6 +899,9 @@ namespace RoadSectionDesign.Model
             info.AddValue("Name",Name);
             info.AddValue("Rank", Rank);
             info.AddValue("RedLineLength", RedLineLength);
+            info.AddValue("LaneNo", LaneNo);
+            info.AddValue("InLaneNo", InLaneNo);
+            info.AddValue("OutLaneNo", OutLaneNo);
         }
 
     }
