@@ -43,9 +43,15 @@ namespace RoadSectionDesign
                     // this marks the file as already in use by a running copy.
                     File.Move(projectdesignfilepath, projectdesignfilepath);//这个是关键
                 }
+                catch (IOException ex)
+                {
+                    // 文件不存在时不算被占用，照常启动
+                    if (!(ex is FileNotFoundException) && !(ex is DirectoryNotFoundException))
+                        isFileUsed = true;
+                }
                 catch
                 {
-                    isFileUsed = true;
+                    // 无权限等其它错误也不算被占用，照常启动，由主窗口提示无法打开
                 }
             }
             string targetProcess = Process.GetCurrentProcess().ProcessName;

@@ -221,10 +221,13 @@ namespace RoadSectionDesign
                             fileName += arrFileName[i];
                         }
 
-                        SavePath = fileName; 
-                        MainWindow_OnSavePathChange();
-                        IsSaved = true;
-                        Deserialize(fileName);
+                        //打开失败时不记下路径，以免下次保存覆盖该文件
+                        if (Deserialize(fileName))
+                        {
+                            SavePath = fileName;
+                            MainWindow_OnSavePathChange();
+                            IsSaved = true;
+                        }
                     }
                 }
                 catch
@@ -443,6 +446,9 @@ namespace RoadSectionDesign
                     if (result == MessageBoxResult.Yes)
                     {
                         Save();
+                        //取消了保存或保存失败时不关闭
+                        if (IsChanged)
+                            e.Cancel = true;
                     }
                     else if (result == MessageBoxResult.Cancel)
                     {
@@ -503,6 +509,9 @@ namespace RoadSectionDesign
                     if (result == MessageBoxResult.Yes)
                     {
                         Save();
+                        //保存成功后再新建
+                        if (!IsChanged)
+                            AddNew();
                     }
                     else if (result == MessageBoxResult.No)
                     {
@@ -578,10 +587,12 @@ namespace RoadSectionDesign
             if (open.ShowDialog() == true)
             {
                 filename = open.FileName; //获取整个文件路径
-                Deserialize(filename);
-                IsSaved = true;
-                IsChanged = false; //为了避免第一次在新建的过程中增加了元素之后视为断面更改忽视
-                SavePath = open.FileName;
+                if (Deserialize(filename))
+                {
+                    IsSaved = true;
+                    IsChanged = false; //为了避免第一次在新建的过程中增加了元素之后视为断面更改忽视
+                    SavePath = open.FileName;
+                }
             }
         }
         /// <summary>
@@ -1043,10 +1054,10 @@ namespace RoadSectionDesign
             thread.Start(eleProjectData);
         }
         /// <summary>
-        /// 用BinaryFormatter方法打开*.sec文件
+        /// 用BinaryFormatter方法打开*.sec文件，只读本程序的类型；打开失败时返回false
         /// </summary>
         /// <param name="fileName"></param>
-        private void Deserialize(string fileName)
+        private bool Deserialize(string fileName)
         {
             try
             {
@@ -1057,6 +1068,7 @@ namespace RoadSectionDesign
                 }
                 fStream = new FileStream(fileName, FileMode.Open);
                 BinaryFormatter formatter = new BinaryFormatter();
+                formatter.Binder = new SectionFileBinder();
                 object tmp = formatter.Deserialize(fStream);  //object是万物之源
                 if (tmp is SerializeRoadSection)
                 {
@@ -1095,10 +1107,15 @@ namespace RoadSectionDesign
                 sectionDrawingCanvas1_DynamicHeightChange(null, null);
                 sectionDrawingCanvas1.InsertItemManager.ClearInsertItems();
                 sectionDrawingCanvas1.InsertItemManager.DeserializeImageItem(serializeSection.InsertItems);
+                return true;
             }
             catch (Exception ex)
             {
+                //未能打开的文件不再占用
+                if (fStream != null)
+                    fStream.Close();
                 MessageBox.Show("文件读取过程中：" + ex.Message+"\n"+ex.StackTrace, "警告");
+                return false;
             }
         }
         #endregion
