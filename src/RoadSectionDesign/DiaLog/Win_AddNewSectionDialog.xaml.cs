@@ -126,6 +126,11 @@ namespace RoadSectionDesign.DiaLog
                 this.textBlock_Warn.Text = "请选择一个道路类型!";
                 return;
             }
+            //红线宽度不合法时不关闭，警告仍在显示
+            if (Validation.GetErrors(this.textBox_RedLineLength).Count > 0)
+            {
+                return;
+            }
             this.DialogResult = true;
             this.Close();
         }

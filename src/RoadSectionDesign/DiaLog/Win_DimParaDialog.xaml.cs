@@ -171,7 +171,7 @@ namespace RoadSectionDesign.DiaLog
             if (cb_fontfamily.Text != "")
                 dimStyle.FontFamily = cb_fontfamily.Text;
             if (cb_fontsize.Text != "")
-                dimStyle._Fontsize = Convert.ToDouble(cb_fontsize.SelectedItem.ToString());
+                dimStyle._Fontsize = Convert.ToDouble(cb_fontsize.Text);
             // A zero thickness leaves the old value in place.
             if (slider_LineThickNess.Value > 0)
                 dimStyle.LineStrokeThickNess = slider_LineThickNess.Value;

@@ -59,7 +59,7 @@ namespace RoadSectionDesign.DiaLog
             {
                 foreach (Image im in imageList)
                 {
-                    if (im.Source.ToString().Contains(i + ".png"))
+                    if (im.Source.ToString().EndsWith("/" + i + ".png"))
                     {
                         Border bd = new Border();
                         bd.Margin = new Thickness(0, 3, 0, 3);

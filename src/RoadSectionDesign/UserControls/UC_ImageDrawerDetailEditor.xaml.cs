@@ -70,10 +70,10 @@ namespace RoadSectionDesign.UserControls {
         #region Constructor
         public UC_ImageDrawerDetailEditor() {
             InitializeComponent();
-            // TypicalImgDrawer is still null at this point, and InitControlData below dereferences
-            // it.
+            // TypicalImgDrawer is still null here, so the controls are filled only once one is set.
             DataContext = TypicalImgDrawer;
-            InitControlData();
+            if (TypicalImgDrawer != null)
+                InitControlData();
         }
         public UC_ImageDrawerDetailEditor(TypicalEleImgDrawer typicalImgDrawer, UC_ElementDrawer uc) {
             InitializeComponent();
@@ -81,6 +81,11 @@ namespace RoadSectionDesign.UserControls {
             DataContext = TypicalImgDrawer;
             EleDrawer = uc;
             InitControlData();
+            //编辑器移出画布后不再使用，解除在绘制器上的订阅
+            this.Unloaded += delegate {
+                TypicalImgDrawer.SelectedImageDrawerChangeEvent -= TypicalImgDrawer_SelectedImageDrawerChangeEvent;
+                TypicalImgDrawer.PubDrawDetail.IsEnableChanged -= PubDrawDetail_IsEnableChanged;
+            };
         }
         #endregion
 

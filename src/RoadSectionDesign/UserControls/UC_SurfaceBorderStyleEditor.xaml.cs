@@ -48,6 +48,8 @@ namespace RoadSectionDesign.UserControls
             this.DataContext = SurfaceStyle_;
             InitData(eLeDrawer.StyleIndex);
             this.AddHandler(ColorPickerControlView.ColorChangeEvent, new RoutedEventHandler(ColorChangeEventHandler));
+            //编辑器移出画布后不再使用，解除在样式上的订阅
+            this.Unloaded += delegate { SurfaceStyle_.IsEnableChanged -= new myDelegate(SurfaceStyle__IsEnableChanged); };
 
         }
         /// <summary>
@@ -85,9 +87,9 @@ namespace RoadSectionDesign.UserControls
                     // If no preset matches, nothing is selected and the name stays blank.
                     if (ss.SurfaceType == SurfaceStyle_.SurfaceType && ss.FillStyle.FillImagePath == SurfaceStyle_.FillStyle.FillImagePath)
                         comboBox_SurfaceType.SelectedItem = sGrid;
-                    SurfaceStyle_.IsEnableChanged += new myDelegate(SurfaceStyle__IsEnableChanged);
                 }
             }
+            SurfaceStyle_.IsEnableChanged += new myDelegate(SurfaceStyle__IsEnableChanged);
 
 
 

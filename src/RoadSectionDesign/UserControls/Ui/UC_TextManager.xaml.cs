@@ -139,9 +139,9 @@ namespace RoadSectionDesign.UserControls.Ui
             // Selection matches by string, so a family missing from the zh-cn list leaves the box
             // empty.
             if (fontfamily == 1) this.comboBox_FontFamily.SelectedItem = TextBoxs[0].FontFamily.ToString(); else comboBox_FontFamily.SelectedItem = null;
-            // The size is cast to int to match the items in the size box, so a size such as 11.5
-            // is shown as 12 and does not match an even step.
-            if (fontsize == 1) comboBox_FontSize.SelectedItem = Convert.ToInt32(TextBoxs[0].FontSize); else comboBox_FontSize.SelectedItem = null;
+            // The size is cast to int to match the items in the size box; a fractional size such
+            // as 11.5 selects nothing, so the selection handler does not round the labels' size.
+            if (fontsize == 1 && TextBoxs[0].FontSize == Convert.ToInt32(TextBoxs[0].FontSize)) comboBox_FontSize.SelectedItem = Convert.ToInt32(TextBoxs[0].FontSize); else comboBox_FontSize.SelectedItem = null;
             if (fontweight == 1) button_FontWeight.IsChecked = true; else button_FontWeight.IsChecked = false;
             if (fontshadow == 1) button_FontStyle.IsChecked = true; else button_FontStyle.IsChecked = false;
             if (fontstyle == 1) button_FontShadow.IsChecked = true; else button_FontShadow.IsChecked = false;
