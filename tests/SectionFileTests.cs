@@ -36,6 +36,15 @@ namespace RoadSectionDesign.Tests
         }
 
         [Fact]
+        public void LaneCountsSurviveSaveAndLoad()
+        {
+            RoadInputPara rip = new RoadInputPara(1, "测试路", new RoadRankInfo(), 3, 2, 40);
+            rip.LaneNo = 5;
+            RoadInputPara loaded = (RoadInputPara)RoundTrip(rip);
+            Assert.Equal(new[] { 5, 3, 2 }, new[] { loaded.LaneNo, loaded.InLaneNo, loaded.OutLaneNo });
+        }
+
+        [Fact]
         public void SectionFileListsAreJudgedByTheirItems()
         {
             SectionFileBinder binder = new SectionFileBinder();

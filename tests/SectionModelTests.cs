@@ -1,6 +1,4 @@
-using System.IO;
 using System.Runtime.Serialization;
-using System.Runtime.Serialization.Formatters.Binary;
 using RoadSectionDesign.Helper;
 using RoadSectionDesign.Model;
 using Xunit;
@@ -12,19 +10,6 @@ namespace RoadSectionDesign.Tests
     /// </summary>
     public class SectionModelTests
     {
-        [Fact]
-        public void LaneCountsSurviveSaveAndLoad()
-        {
-            RoadInputPara rip = new RoadInputPara(1, "测试路", new RoadRankInfo(), 3, 2, 40);
-            rip.LaneNo = 5;
-            BinaryFormatter bf = new BinaryFormatter();
-            MemoryStream ms = new MemoryStream();
-            bf.Serialize(ms, rip);
-            ms.Position = 0;
-            RoadInputPara loaded = (RoadInputPara)bf.Deserialize(ms);
-            Assert.Equal(new[] { 5, 3, 2 }, new[] { loaded.LaneNo, loaded.InLaneNo, loaded.OutLaneNo });
-        }
-
         [Fact]
         public void SoftStripIsCenterBelt()
         {
