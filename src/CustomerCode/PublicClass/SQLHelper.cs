@@ -129,8 +129,7 @@ namespace CustomerCode.PublicClass
             {                 
                 // On any error GetMCode.SQLCommd is called, then null is returned, and the
                 // exception is not passed on.
-                GetMCode st = new GetMCode();
-                st.SQLCommd();
+                new GetMCode().SQLCommd();
                 return null;
             }
 

@@ -30,8 +30,7 @@ namespace CustomerCode.PublicClass
 
             if (dt.Rows.Count > 0)
             {
-                string strInfo = dt.Rows[0][0].ToString();
-                return strInfo;
+                return dt.Rows[0][0].ToString();
             }
 
             return null;

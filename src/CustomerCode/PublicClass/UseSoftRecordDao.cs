@@ -31,8 +31,7 @@ namespace CustomerCode.PublicClass
             // the result is null.
             if (dt.Rows.Count > 0)
             {
-                string temp = dt.Rows[0][0].ToString();
-                return temp;
+                return dt.Rows[0][0].ToString();
             }
             else
                 return null;
