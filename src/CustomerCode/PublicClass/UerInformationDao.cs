@@ -122,7 +122,7 @@ namespace CustomerCode.PublicClass
             // "@UserName,@FirstTime" and column and parameter names always match. Each property
             // must be non-null, because a parameter whose Value is null is not sent and the insert
             // fails.
-            string propName1 = null;//声明替换的字符
+            string paraNames = null;//声明替换的字符
             //将字段用，分割后 放置到数组中
             string[] props = propName.Split(',');
             //遍历这个数组
@@ -130,12 +130,12 @@ namespace CustomerCode.PublicClass
             {
                 //如果是第一个数字则用@拼接 否则用 ，@拼接
                 if (i == 0)
-                    propName1 = "@" + props[i];
+                    paraNames = "@" + props[i];
                 else
-                    propName1 = propName1 + ",@" + props[i];
+                    paraNames = paraNames + ",@" + props[i];
             }
             //拼接sql 插入语句
-            string sql = "INSERT INTO UserInformation(" + propName + ") VALUES(" + propName1 + ")";
+            string sql = "INSERT INTO UserInformation(" + propName + ") VALUES(" + paraNames + ")";
             //加载参数
             SqlParameter[] paras = {
                                        

@@ -115,7 +115,7 @@ namespace CustomerCode.PublicClass
             // as SqlDbType.DateTime, so it must fall within the years 1753–9999, and the default
             // DateTime.MinValue fails. String properties must be non-null, because a null Value is
             // not sent.
-            string propName1 = null;//声明替换的字符
+            string paraNames = null;//声明替换的字符
             //将字段用，分割后 放置到数组中
             string[] props = propName.Split(',');
             //遍历这个数组
@@ -123,12 +123,12 @@ namespace CustomerCode.PublicClass
             {
                 //如果是第一个数字则用@拼接 否则用 ，@拼接
                 if (i == 0)
-                    propName1 = "@" + props[i];
+                    paraNames = "@" + props[i];
                 else
-                    propName1 = propName1 + ",@" + props[i];
+                    paraNames = paraNames + ",@" + props[i];
             }
             //拼接sql 插入语句
-            string sql = "INSERT INTO UseSoftRecord(" + propName + ") VALUES(" + propName1 + ")";
+            string sql = "INSERT INTO UseSoftRecord(" + propName + ") VALUES(" + paraNames + ")";
             //加载参数
             SqlParameter[] paras = {
                                        
