@@ -1,8 +1,7 @@
 namespace Splash.IO.PORTS
 {
     /// <summary>
-    /// This is a mutable struct, so assignment copies it and editing a copy leaves the original
-    /// unchanged.
+    /// USB控制器与设备的关联（WMI Win32_USBControllerDevice）
     /// </summary>
     public struct USBControllerDevice
     { 
