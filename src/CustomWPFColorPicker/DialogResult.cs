@@ -3,7 +3,7 @@ using System;
 namespace CustomWPFColorPicker
 {
     /// <summary>
-    /// With [Flags], Ok|Cancel is 3. The default value 0 names neither member.
+    /// 对话框结果
     /// </summary>
     [Flags]
     public enum DialogResult
