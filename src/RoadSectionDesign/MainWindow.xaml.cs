@@ -206,7 +206,6 @@ namespace RoadSectionDesign
                 string[] arg = Environment.GetCommandLineArgs();
 
                 //直接打开文件时，传参进来
-                string openFileName = "";
                 try
                 {
                     if (arg.GetLength(0) == 2)
