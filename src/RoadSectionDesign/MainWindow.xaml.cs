@@ -87,18 +87,18 @@ namespace RoadSectionDesign
             get 
             {
                 #region 原来的
-                bool flag1 = sectionDrawingCanvas1.Children.Contains(sectionDrawingCanvas1.uc_ElementDetailEditor);
-                bool flag2=false;
+                bool isDetailEditorShown = sectionDrawingCanvas1.Children.Contains(sectionDrawingCanvas1.uc_ElementDetailEditor);
+                bool isDimSelected=false;
                 foreach (var item in sectionDrawingCanvas1.DimList)
                 {
                     if (item.IsSelected == true)
-                        flag2 = true;
+                        isDimSelected = true;
                 }
 
                 //判断当前断面控件是被选中，以便进入各类的编辑状态
                 if (sectionDrawingCanvas1.SelectedELeDrawer != null)
                 {
-                    if (flag1)
+                    if (isDetailEditorShown)
                         return EditState.DetailEdit;
                     else
                         return EditState.ElementEdit;
@@ -117,7 +117,7 @@ namespace RoadSectionDesign
                     else
                         return EditState.ItemEdit;
                 }
-                else if (flag2)
+                else if (isDimSelected)
                 { return EditState.DimEdit; }
 
 
