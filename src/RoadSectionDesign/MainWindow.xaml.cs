@@ -407,7 +407,7 @@ namespace RoadSectionDesign
         /// </summary>
         private IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
         {
-            if (msg == 74)
+            if (msg == MessageHelper.WM_COPYDATA)
             {
                 CopyDataStruct copyData = (CopyDataStruct)Marshal.PtrToStructure(lParam, typeof(CopyDataStruct));
                 if (copyData.lpData == SavePath)
