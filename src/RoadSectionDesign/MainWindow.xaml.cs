@@ -156,8 +156,8 @@ namespace RoadSectionDesign
 
                 foreach (var item in stackPanel_LeftToolBar.Children)
                 {
-                    Button item1 = item as Button;
-                    if (item1 != null)
+                    Button button = item as Button;
+                    if (button != null)
                     {
                     }
                 }
@@ -431,17 +431,17 @@ namespace RoadSectionDesign
         {
             if (roadSection.EleList.Count > 0)
             {
-                string fileName = "";
+                string message = "";
                 if (SavePath != null)
                 {
                     if (SavePath == "")
-                        fileName = "是否保存当前文件？";
+                        message = "是否保存当前文件？";
                     else
-                        fileName = "是否将当前文件保存到 " + SavePath + " 中？";
+                        message = "是否将当前文件保存到 " + SavePath + " 中？";
                 }
                 if (IsChanged)
                 {
-                    MessageBoxResult result = MessageBox.Show(fileName, "提示", MessageBoxButton.YesNoCancel, MessageBoxImage.Information);
+                    MessageBoxResult result = MessageBox.Show(message, "提示", MessageBoxButton.YesNoCancel, MessageBoxImage.Information);
                     if (result == MessageBoxResult.Yes)
                     {
                         Save();
@@ -629,14 +629,14 @@ namespace RoadSectionDesign
         /// </summary>
         private void button_ChangeStyle_Click(object sender, RoutedEventArgs e)
         {
-            bool sign = false;
+            bool isStyleEditOpen = false;
             //如果存在styleEdit的实例，则跳过
             foreach (Window item in OwnedWindows)
             {
                 if (item is Win_StyleEditDialog)
-                    sign = true;
+                    isStyleEditOpen = true;
             }
-            if (!sign)
+            if (!isStyleEditOpen)
             {
                 Win_StyleEditDialog styleEdit = new Win_StyleEditDialog(this);
                 styleEdit.ShowInTaskbar = false;
@@ -885,8 +885,8 @@ namespace RoadSectionDesign
         public void UpdateSkyStyle(int i)
         {
             RoadSectionDesign.Helper.ImageSeeker imageseek = new RoadSectionDesign.Helper.ImageSeeker();
-            List<Image> ll = imageseek.GetImagesByFolderName("Images/Sky/" + i + ".jpg");
-            Image_Background.Source = ll[0].Source;
+            List<Image> skyImages = imageseek.GetImagesByFolderName("Images/Sky/" + i + ".jpg");
+            Image_Background.Source = skyImages[0].Source;
         }
         /// <summary>
         /// 添加标注
@@ -1068,15 +1068,15 @@ namespace RoadSectionDesign
                 fStream = new FileStream(fileName, FileMode.Open);
                 BinaryFormatter formatter = new BinaryFormatter();
                 formatter.Binder = new SectionFileBinder();
-                object tmp = formatter.Deserialize(fStream);  //object是万物之源
-                if (tmp is SerializeRoadSection)
+                object fileContent = formatter.Deserialize(fStream);  //object是万物之源
+                if (fileContent is SerializeRoadSection)
                 {
-                    RoadSectionDesign.Model.SerializeRoadSection fileSection = (RoadSectionDesign.Model.SerializeRoadSection)tmp;
+                    RoadSectionDesign.Model.SerializeRoadSection fileSection = (RoadSectionDesign.Model.SerializeRoadSection)fileContent;
                     serializeSection = fileSection.ConvertToVer2100();
                 }
-                else if (tmp is SerializeRoadSection_Ver2100)
+                else if (fileContent is SerializeRoadSection_Ver2100)
                 {
-                    serializeSection = (RoadSectionDesign.Model.SerializeRoadSection_Ver2100)tmp;
+                    serializeSection = (RoadSectionDesign.Model.SerializeRoadSection_Ver2100)fileContent;
                 }
 
                 roadSection.EleList = serializeSection.EleList;
@@ -1089,7 +1089,7 @@ namespace RoadSectionDesign
                 sectionDrawingCanvas1.Height = serializeSection.SectionCanvasHeight;
 
                 BindRoadInputPara();
-                if (tmp is SerializeRoadSection)
+                if (fileContent is SerializeRoadSection)
                     roadSection.InitIsoBeltAndLampType();
 
                 ReDrawAll();
@@ -1231,16 +1231,16 @@ namespace RoadSectionDesign
         /// </summary>
         void sectionDrawingCanvas1_DynamicHeightChange(object sender, EventArgs e)
         {
-            double tmpH0 = sectionDrawingCanvas1.Height;
-            sectionDrawingCanvas1.LeftSideView.svItem.TotalHeight = 1515 + tmpH0 - GlobalValue.DefHeight;
-            sectionDrawingCanvas1.RightSideView.svItem.TotalHeight = 1515 + tmpH0 - GlobalValue.DefHeight;
+            double sectionHeight = sectionDrawingCanvas1.Height;
+            sectionDrawingCanvas1.LeftSideView.svItem.TotalHeight = 1515 + sectionHeight - GlobalValue.DefHeight;
+            sectionDrawingCanvas1.RightSideView.svItem.TotalHeight = 1515 + sectionHeight - GlobalValue.DefHeight;
 
             //在主窗体发生变化的时候，始终将箭头控件放在最高位置
-            arrowStyle.YLocation = 100 * (1 - sectionDrawingCanvas1.ArrowPanel.YLocation / tmpH0);
-            if (tmpH0 > 400)
+            arrowStyle.YLocation = 100 * (1 - sectionDrawingCanvas1.ArrowPanel.YLocation / sectionHeight);
+            if (sectionHeight > 400)
             {
-                rectangle_Base.Height = 985 + (GlobalValue.DefHeight - tmpH0) ;
-                Canvas.SetTop(rectangle_Base, 1515 - GlobalValue.DefHeight + tmpH0);//保持两者的距离不变，总体往上移动
+                rectangle_Base.Height = 985 + (GlobalValue.DefHeight - sectionHeight) ;
+                Canvas.SetTop(rectangle_Base, 1515 - GlobalValue.DefHeight + sectionHeight);//保持两者的距离不变，总体往上移动
 
                 sectionDrawingCanvas1.InitDrawElements();//绘制配色背景的宽度范围矩形
                 sectionDrawingCanvas1.ReDrawElements();//绘制填充颜色
