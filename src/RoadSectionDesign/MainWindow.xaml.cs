@@ -1237,7 +1237,7 @@ namespace RoadSectionDesign
 
             //在主窗体发生变化的时候，始终将箭头控件放在最高位置
             arrowStyle.YLocation = 100 * (1 - sectionDrawingCanvas1.ArrowPanel.YLocation / sectionHeight);
-            if (sectionHeight > 400)
+            if (sectionHeight > GlobalValue.DefHeight)
             {
                 rectangle_Base.Height = 985 + (GlobalValue.DefHeight - sectionHeight) ;
                 Canvas.SetTop(rectangle_Base, 1515 - GlobalValue.DefHeight + sectionHeight);//保持两者的距离不变，总体往上移动
