@@ -69,8 +69,8 @@ namespace RoadSectionDesign
         }
         public void PART_CloseButton_Click(object sender, EventArgs e)
         {
-            var win = sender as Button;
-            var window = Window.GetWindow(win);
+            var button = sender as Button;
+            var window = Window.GetWindow(button);
             window.Close();
         }
         private void Chrome_MouseMove(object sender, System.Windows.Input.MouseEventArgs e)
