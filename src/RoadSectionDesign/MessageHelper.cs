@@ -39,8 +39,7 @@ namespace RoadSectionDesign
                     // The byte count includes one extra for the terminating null, using the system
                     // default code page that also marshals lpData.
                     cds.cbData = Encoding.Default.GetBytes(strMsg).Length + 1;
-                    int result = 0;
-                    SendMessage(ptrWnd, WM_COPYDATA, result, ref cds);
+                    SendMessage(ptrWnd, WM_COPYDATA, 0, ref cds);
                 }
             }
         }   
