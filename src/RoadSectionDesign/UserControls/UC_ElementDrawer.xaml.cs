@@ -97,8 +97,8 @@ namespace RoadSectionDesign.UserControls
             canvas_Main.Height = Height;
             canvas_Main.Children.Clear();
 
-            SurfaceStyle ss = RelativeElement.DrawManagerList[StyleIndex].SurfaceStyle;
-            if (ss.IsEnable)
+            SurfaceStyle surfaceStyle = RelativeElement.DrawManagerList[StyleIndex].SurfaceStyle;
+            if (surfaceStyle.IsEnable)
             {
                 double surfaceTop = Height - BorderSurfaceHeight;
                 //路面，高程为负（如水面）时不画路面
@@ -106,11 +106,11 @@ namespace RoadSectionDesign.UserControls
                 {
                     Border border = new Border();
                     Grid grid = new Grid();
-                    ss.UpdateSurfaceStyle(border, grid);
+                    surfaceStyle.UpdateSurfaceStyle(border, grid);
                     border.Width = EleWidthPx;
                     border.Height = BorderSurfaceHeight;
                     //纹理层的厚度
-                    grid.Height = ss.SurfaceHeight * GlobalValue.EleScale;
+                    grid.Height = surfaceStyle.SurfaceHeight * GlobalValue.EleScale;
                     grid.VerticalAlignment = VerticalAlignment.Top;
                     canvas_Main.Children.Add(border);
                     Canvas.SetTop(border, surfaceTop);
@@ -124,8 +124,8 @@ namespace RoadSectionDesign.UserControls
                         line.X1 = line.X2 = x;
                         line.Y1 = surfaceTop;
                         line.Y2 = Height;
-                        line.Stroke = ColorManager.GetColor(ss.SplitLinesColor);
-                        line.StrokeThickness = ss.SplitLinesStrokeThickness;
+                        line.Stroke = ColorManager.GetColor(surfaceStyle.SplitLinesColor);
+                        line.StrokeThickness = surfaceStyle.SplitLinesStrokeThickness;
                         canvas_Main.Children.Add(line);
                     }
                 }
