@@ -69,24 +69,24 @@ namespace RoadSectionDesign.UserControls
         }
         public void InitData(int styleIndex)
         {
-            List<SurfaceStyle> ssList = new SurfaceStyleTypes().GetSurfaceStyles(styleIndex);
-            foreach (SurfaceStyle ss in ssList)
+            List<SurfaceStyle> presetList = new SurfaceStyleTypes().GetSurfaceStyles(styleIndex);
+            foreach (SurfaceStyle preset in presetList)
             {
-                if (ss.FillStyle.FillImagePath != "")
+                if (preset.FillStyle.FillImagePath != "")
                 {
-                    Border sGrid = new Border();
-                    sGrid.Height = 20;
-                    sGrid.Width = 50;
+                    Border presetBorder = new Border();
+                    presetBorder.Height = 20;
+                    presetBorder.Width = 50;
                     // Tag holds a separate copy of the preset, which is read back when the item is
                     // selected.
-                    sGrid.Tag = ss.Clone();
-                    var sGrid2 = new Grid();
+                    presetBorder.Tag = preset.Clone();
+                    var presetGrid = new Grid();
 
-                    ss.UpdateSurfaceStyle(sGrid, sGrid2);
-                    comboBox_SurfaceType.Items.Add(sGrid);
+                    preset.UpdateSurfaceStyle(presetBorder, presetGrid);
+                    comboBox_SurfaceType.Items.Add(presetBorder);
                     // If no preset matches, nothing is selected and the name stays blank.
-                    if (ss.SurfaceType == SurfaceStyle_.SurfaceType && ss.FillStyle.FillImagePath == SurfaceStyle_.FillStyle.FillImagePath)
-                        comboBox_SurfaceType.SelectedItem = sGrid;
+                    if (preset.SurfaceType == SurfaceStyle_.SurfaceType && preset.FillStyle.FillImagePath == SurfaceStyle_.FillStyle.FillImagePath)
+                        comboBox_SurfaceType.SelectedItem = presetBorder;
                 }
             }
             SurfaceStyle_.IsEnableChanged += new myDelegate(SurfaceStyle__IsEnableChanged);
@@ -127,12 +127,12 @@ namespace RoadSectionDesign.UserControls
                 // Works on a clone so the preset in Tag stays unchanged. The current height,
                 // opacity and on/off state are put onto it first, so switching type keeps what the
                 // user has set.
-                SurfaceStyle ss3 = (SurfaceStyle)(border.Tag as SurfaceStyle).Clone();
-                ss3.SurfaceHeight = SurfaceStyle_.SurfaceHeight;
-                ss3.Opacity = SurfaceStyle_.Opacity;
-                ss3.IsEnable = SurfaceStyle_.IsEnable;
+                SurfaceStyle newStyle = (SurfaceStyle)(border.Tag as SurfaceStyle).Clone();
+                newStyle.SurfaceHeight = SurfaceStyle_.SurfaceHeight;
+                newStyle.Opacity = SurfaceStyle_.Opacity;
+                newStyle.IsEnable = SurfaceStyle_.IsEnable;
 
-                SurfaceStyle.CopyEty(ss3, SurfaceStyle_);
+                SurfaceStyle.CopyEty(newStyle, SurfaceStyle_);
 
                 // InitData sets SelectedItem from the constructor before the control is loaded.
                 // This guard keeps setup from asking for a redraw. The other handlers use the same
