@@ -115,8 +115,8 @@ namespace RoadSectionDesign.UserControls.Ui
             int fontfamily = 1;
             int fontsize = 1;
             int fontweight = 1;
-            int fontshadow = 1;
             int fontstyle = 1;
+            int fontshadow = 1;
             // Compares neighbouring pairs, so one mismatch anywhere clears the flag; with one
             // label the loop does not run.
             for (int i = 0; i < TextBoxs.Count - 1; i++)
@@ -132,8 +132,8 @@ namespace RoadSectionDesign.UserControls.Ui
             for (int i = 0; i < TextBoxs.Count; i++)
             {
                 if (TextBoxs[i].FontWeight != FontWeights.Bold) fontweight = 0;
-                if (TextBoxs[i].FontStyle != FontStyles.Italic) fontshadow = 0;
-                if (TextBoxs[i].Effect as DropShadowEffect == null) fontstyle = 0;
+                if (TextBoxs[i].FontStyle != FontStyles.Italic) fontstyle = 0;
+                if (TextBoxs[i].Effect as DropShadowEffect == null) fontshadow = 0;
 
             }
             // Selection matches by string, so a family missing from the zh-cn list leaves the box
@@ -143,8 +143,8 @@ namespace RoadSectionDesign.UserControls.Ui
             // as 11.5 selects nothing, so the selection handler does not round the labels' size.
             if (fontsize == 1 && TextBoxs[0].FontSize == Convert.ToInt32(TextBoxs[0].FontSize)) comboBox_FontSize.SelectedItem = Convert.ToInt32(TextBoxs[0].FontSize); else comboBox_FontSize.SelectedItem = null;
             if (fontweight == 1) button_FontWeight.IsChecked = true; else button_FontWeight.IsChecked = false;
-            if (fontshadow == 1) button_FontStyle.IsChecked = true; else button_FontStyle.IsChecked = false;
-            if (fontstyle == 1) button_FontShadow.IsChecked = true; else button_FontShadow.IsChecked = false;
+            if (fontstyle == 1) button_FontStyle.IsChecked = true; else button_FontStyle.IsChecked = false;
+            if (fontshadow == 1) button_FontShadow.IsChecked = true; else button_FontShadow.IsChecked = false;
         }
 
         /// <summary>
