@@ -143,9 +143,9 @@ namespace RoadSectionDesign.DiaLog
                 {
                     if (obj is Border)
                     {
-                        Border temp = obj as Border;
-                        temp.BorderBrush = new SolidColorBrush(Colors.Silver);
-                        temp.BorderThickness = new Thickness(1);
+                        Border tile = obj as Border;
+                        tile.BorderBrush = new SolidColorBrush(Colors.Silver);
+                        tile.BorderThickness = new Thickness(1);
                     }
                 }
                 this.label_Describe.Content = GetStyleName(mainWindow.StylePara.DrawStyleIndex);
@@ -160,9 +160,9 @@ namespace RoadSectionDesign.DiaLog
                 {
                     if (obj is Border)
                     {
-                        Border temp = obj as Border;
-                        temp.BorderBrush = new SolidColorBrush(Colors.Silver);
-                        temp.BorderThickness = new Thickness(1);
+                        Border tile = obj as Border;
+                        tile.BorderBrush = new SolidColorBrush(Colors.Silver);
+                        tile.BorderThickness = new Thickness(1);
                     }
                 }
                 mainWindow.StylePara.SkyStyleIndex = System.Convert.ToInt32(bd.Tag);
@@ -189,11 +189,11 @@ namespace RoadSectionDesign.DiaLog
             {
                 if (obj is Border)
                 {
-                    Border temp = obj as Border;
-                    if (System.Convert.ToInt32(temp.Tag) == mainWindow.StylePara.DrawStyleIndex)
+                    Border tile = obj as Border;
+                    if (System.Convert.ToInt32(tile.Tag) == mainWindow.StylePara.DrawStyleIndex)
                     {
-                        temp.BorderBrush = new SolidColorBrush(Color.FromArgb(255, 80, 80, 80));
-                        temp.BorderThickness = new Thickness(1.5);
+                        tile.BorderBrush = new SolidColorBrush(Color.FromArgb(255, 80, 80, 80));
+                        tile.BorderThickness = new Thickness(1.5);
                         this.label_Describe.Content = GetStyleName(mainWindow.StylePara.DrawStyleIndex);
                     }
                 }
@@ -203,11 +203,11 @@ namespace RoadSectionDesign.DiaLog
             {
                 if (obj is Border)
                 {
-                    Border temp = obj as Border;
-                    if (System.Convert.ToInt32(temp.Tag) == mainWindow.StylePara.SkyStyleIndex)
+                    Border tile = obj as Border;
+                    if (System.Convert.ToInt32(tile.Tag) == mainWindow.StylePara.SkyStyleIndex)
                     {
-                        temp.BorderBrush = new SolidColorBrush(Color.FromArgb(255, 80, 80, 80));
-                        temp.BorderThickness = new Thickness(1.5);
+                        tile.BorderBrush = new SolidColorBrush(Color.FromArgb(255, 80, 80, 80));
+                        tile.BorderThickness = new Thickness(1.5);
                     }
                 }
             }
@@ -252,9 +252,9 @@ namespace RoadSectionDesign.DiaLog
                     {
                         if (obj is  UserControls.UC_ElementDrawer)
                         {
-                            UserControls.UC_ElementDrawer temp = obj as UserControls.UC_ElementDrawer;
-                            temp.StyleIndex = mainWindow.StylePara.DrawStyleIndex;
-                            temp.Draw();
+                            UserControls.UC_ElementDrawer drawer = obj as UserControls.UC_ElementDrawer;
+                            drawer.StyleIndex = mainWindow.StylePara.DrawStyleIndex;
+                            drawer.Draw();
                         }
                       
                     }
@@ -268,10 +268,10 @@ namespace RoadSectionDesign.DiaLog
                 {
                     if (obj is Border)
                     {
-                        Border temp = obj as Border;
-                        if (System.Convert.ToInt32(temp.Tag) == mainWindow.StylePara.SkyStyleIndex)
+                        Border tile = obj as Border;
+                        if (System.Convert.ToInt32(tile.Tag) == mainWindow.StylePara.SkyStyleIndex)
                         {
-                            mainWindow.UpdateSkyStyle(System.Convert.ToInt32(temp.Tag));
+                            mainWindow.UpdateSkyStyle(System.Convert.ToInt32(tile.Tag));
                         }
                     }
                 }
