@@ -323,10 +323,10 @@ namespace RoadSectionDesign.UserControls {
             // SectionDrawingCanvas, nothing changes. The side button is found by the name
             // "button_" plus the attached element type, so renaming either side breaks the lookup
             // silently.
-            var splitPanel = EleDrawer.Parent as SectionDrawingCanvas;
+            var sectionCanvas = EleDrawer.Parent as SectionDrawingCanvas;
             string name = "button_" + TypicalImgDrawer.AttachEleType.ToString();
-            if (splitPanel != null) {
-                var button = (Button)splitPanel.dialogPanelGrid.FindName(name);
+            if (sectionCanvas != null) {
+                var button = (Button)sectionCanvas.dialogPanelGrid.FindName(name);
                 if (button != null) {
                     var grid = button.Content as Grid;
                     // The button content is expected to be a Grid with at least two children.
