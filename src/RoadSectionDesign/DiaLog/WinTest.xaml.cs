@@ -20,8 +20,7 @@ namespace RoadSectionDesign.DiaLog
         /// </summary>
         public WinTest()
         {
-            EleImage image = new EleImage();
-            image =GlobalValue.EleImgListObj.EleImageList[0];
+            EleImage image = GlobalValue.EleImgListObj.EleImageList[0];
 
             InitializeComponent();
             this.image1.Source = new BitmapImage(new Uri(image.ImagePath, UriKind.RelativeOrAbsolute));
