@@ -74,12 +74,12 @@ namespace RoadSectionDesign.DiaLog
             //添加字体
             foreach (FontFamily font in System.Windows.Media.Fonts.SystemFontFamilies)
             {
-                LanguageSpecificStringDictionary lssd = font.FamilyNames;
+                LanguageSpecificStringDictionary familyNames = font.FamilyNames;
                 // Only fonts with a zh-cn family name are listed, under that name.
-                if (lssd.ContainsKey(System.Windows.Markup.XmlLanguage.GetLanguage("zh-cn")))
+                if (familyNames.ContainsKey(System.Windows.Markup.XmlLanguage.GetLanguage("zh-cn")))
                 {
                     string fontName = null;
-                    if (lssd.TryGetValue(System.Windows.Markup.XmlLanguage.GetLanguage("zh-cn"), out fontName))
+                    if (familyNames.TryGetValue(System.Windows.Markup.XmlLanguage.GetLanguage("zh-cn"), out fontName))
                     {
                         cb_fontfamily.Items.Add(fontName);
                     }
