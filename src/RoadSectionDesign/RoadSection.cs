@@ -175,7 +175,6 @@ namespace RoadSectionDesign
             if (calculateState == SectionCalculateState.Adjust) InitWidth();//断面调整时，不锁定的要素宽度归0
             int serialNo = 0;//此层计算条目数
             bool isContinue = true;//有没有进入红线内
-            bool isTooMuch = true;//有没有大于红线宽度
             // The loop tries at most 32 parameter rows (serial numbers 0 to 31) and stops once the
             // summed width reaches the red line width after row 0.
             while (isContinue && serialNo <= 31)
@@ -243,7 +242,6 @@ namespace RoadSectionDesign
                             // so the while loop also ends.
                             break;
                         }
-                        isTooMuch = false;//大于红线宽度
                     }
                     #endregion
                 }
