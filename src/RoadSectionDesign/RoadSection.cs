@@ -220,7 +220,6 @@ namespace RoadSectionDesign
                         if (RedLineLength >= TheQueryMinRedLineLength + TotalWidth - RedLineLength)//最小断面取值(三角公式来自初始红线算法)
                         {
                             double overWidth = TotalWidth - RedLineLength;
-                            overWidth += 0;
                             // Each step takes 0.25 off the widest unlocked element of the current
                             // type. Example: an overshoot of 0.6 takes three steps (0.75 in all)
                             // and leaves a remainder of 0.15 to hand back.
