@@ -168,7 +168,7 @@ namespace RoadSectionDesign
         {
             List<int> elementTypes = GetElementsTypes(EleList);
             #region 不固定的要素的计算
-            double initWid = 0;
+            double lateralWidth = 0;
             string speed = RoadInputPara.Rank.Speed.ToString();
             // In adjust mode, unlocked widths are reset to zero first, so only the stored
             // parameters for this pass and the locked widths count toward the total.
@@ -182,10 +182,10 @@ namespace RoadSectionDesign
                 #region 查询条目总宽
                 // Type 8 holds a per-speed lateral clearance width for each row; it is added on
                 // top of the lane width for vehicle lanes that have lateral width.
-                SectionComputePara sftp = DBSouce.GetInitPara_Type_Speed_SerialNo(8, speed, serialNo);
-                if (sftp != null && sftp.ValueInfo != "")
+                SectionComputePara lateralPara = DBSouce.GetInitPara_Type_Speed_SerialNo(8, speed, serialNo);
+                if (lateralPara != null && lateralPara.ValueInfo != "")
                 {
-                    initWid = Convert.ToDouble(sftp.ValueInfo);
+                    lateralWidth = Convert.ToDouble(lateralPara.ValueInfo);
                 }
                 #endregion
                 foreach (int type in elementTypes)//其他要素总宽
@@ -198,7 +198,7 @@ namespace RoadSectionDesign
                     {
                         if (sp != null && sp.ValueInfo != "")
                         {
-                            if (se is VehicleElement && (se as VehicleElement).HasLateralWidth) se.EleWidth = Convert.ToDouble(sp.ValueInfo) + initWid;
+                            if (se is VehicleElement && (se as VehicleElement).HasLateralWidth) se.EleWidth = Convert.ToDouble(sp.ValueInfo) + lateralWidth;
                             else se.EleWidth = Convert.ToDouble(sp.ValueInfo);
                         } 
                     }
@@ -390,13 +390,13 @@ namespace RoadSectionDesign
             typeList.Add(se2.GetType());
             if (se1 is UserDefineElement && (se1 as UserDefineElement).UserDefineType == UserDefineType.URoadface)
             {
-                SectionElement se1boolSe = GetURoadSurfaceType(se1 as UserDefineElement);
-                typeList[0] = se1boolSe.GetType();
+                SectionElement se1Equivalent = GetURoadSurfaceType(se1 as UserDefineElement);
+                typeList[0] = se1Equivalent.GetType();
             }
             if (se2 is UserDefineElement && (se2 as UserDefineElement).UserDefineType == UserDefineType.URoadface)
             {
-                SectionElement se2boolSe = GetURoadSurfaceType(se2 as UserDefineElement);
-                typeList[1] = se2boolSe.GetType();
+                SectionElement se2Equivalent = GetURoadSurfaceType(se2 as UserDefineElement);
+                typeList[1] = se2Equivalent.GetType();
             }
 
             // A roadway strip counts as the element it stands for, so a strip next to a vehicle
@@ -524,21 +524,21 @@ namespace RoadSectionDesign
         {
             if (EleList.Count > 1)
             {
-                int onlyIndex = EleList.IndexOf(se);
-                if (onlyIndex == 0)
+                int index = EleList.IndexOf(se);
+                if (index == 0)
                 {
                     // A lane gets lateral width when any neighbour is not a driveway; at the list
                     // ends, only the single neighbour is checked.
-                    if (!(EleList[onlyIndex + 1].RoadType == RoadType.Driveway))
+                    if (!(EleList[index + 1].RoadType == RoadType.Driveway))
                     {
                         return true;
                     }
                     else
                         return false;
                 }
-                else if (onlyIndex == EleList.Count - 1)
+                else if (index == EleList.Count - 1)
                 {
-                    if (!(EleList[onlyIndex - 1].RoadType == RoadType.Driveway))
+                    if (!(EleList[index - 1].RoadType == RoadType.Driveway))
                     {
                         return true;
                     }
@@ -547,7 +547,7 @@ namespace RoadSectionDesign
                 }
                 else
                 {
-                    if (EleList[onlyIndex + 1].RoadType == RoadType.Driveway && EleList[onlyIndex - 1].RoadType == RoadType.Driveway)
+                    if (EleList[index + 1].RoadType == RoadType.Driveway && EleList[index - 1].RoadType == RoadType.Driveway)
                     {
                         return false;
                     }
