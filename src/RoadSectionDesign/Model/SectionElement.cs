@@ -144,8 +144,8 @@ namespace RoadSectionDesign.Model
         {
             get
             {
-                // Locked when EleLock holds its zero value or NoExist.
-                if ((int)EleLock == 0 || EleLock == EleLock.NoExist)
+                // Locked when EleLock holds Lock or NoExist.
+                if (EleLock == EleLock.Lock || EleLock == EleLock.NoExist)
                     return true;
                 else
                     return false;
