@@ -112,11 +112,11 @@ namespace RoadSectionDesign.Model
 
             if (type>= 3 && type <= 8)
             {
-                result = CrossSectionsInitList.Where(item => item.SpeedInfo == Convert.ToString(speed) && item.TypeId == type && item.SerialNo ==serialNo).OrderBy(item => item.SerialNo).ToList();    
+                result = CrossSectionsInitList.Where(item => item.SpeedInfo == speed && item.TypeId == type && item.SerialNo ==serialNo).OrderBy(item => item.SerialNo).ToList();    
             }
             else
             {
-                result = CrossSectionsInitList.Where(item => item.SpeedInfo == Convert.ToString("无") && item.TypeId == type &&item.SerialNo == serialNo).OrderBy(item => item.SerialNo).ToList();
+                result = CrossSectionsInitList.Where(item => item.SpeedInfo == "无" && item.TypeId == type &&item.SerialNo == serialNo).OrderBy(item => item.SerialNo).ToList();
             }
 
             // When several rows share the same type, speed and serial number, the first one in
@@ -137,11 +137,11 @@ namespace RoadSectionDesign.Model
             // it falls to the "无" rows in GetInitPara_Type_Speed_SerialNo.
             if ((type>= 3 && type <= 8)||type==18)
             {
-                result = CrossSectionsAdjustmentList.Where(item => item.SpeedInfo == Convert.ToString(speed) && item.TypeId == type && item.SerialNo == serialNo).OrderBy(item => item.SerialNo).ToList();
+                result = CrossSectionsAdjustmentList.Where(item => item.SpeedInfo == speed && item.TypeId == type && item.SerialNo == serialNo).OrderBy(item => item.SerialNo).ToList();
             }
             else
             {
-                result = CrossSectionsAdjustmentList.Where(item => item.SpeedInfo == Convert.ToString("无") && item.TypeId == type && item.SerialNo == serialNo).OrderBy(item => item.SerialNo).ToList();
+                result = CrossSectionsAdjustmentList.Where(item => item.SpeedInfo == "无" && item.TypeId == type && item.SerialNo == serialNo).OrderBy(item => item.SerialNo).ToList();
             }
 
             if (result.Count > 0)
