@@ -390,13 +390,13 @@ namespace RoadSectionDesign.Model
 
             for (int i = 0; i < imgs.Count; i++)
             {
-                double ImagePositionY = uc.canvas_Main.Height - uc.BorderSurfaceHeight - (imgs[i] as Image).Height;
+                double ImagePositionY = uc.canvas_Main.Height - uc.BorderSurfaceHeight - imgs[i].Height;
 
-                Canvas.SetLeft(imgs[i] as Image, ImagePositionX1);
-                ImagePositionX1 += (width * ranNos[i + 1] / rSum + (imgs[i] as Image).Width);
+                Canvas.SetLeft(imgs[i], ImagePositionX1);
+                ImagePositionX1 += (width * ranNos[i + 1] / rSum + imgs[i].Width);
 
-                Canvas.SetTop(imgs[i] as Image, ImagePositionY);
-                uc.canvas_Main.Children.Add(imgs[i] as Image);
+                Canvas.SetTop(imgs[i], ImagePositionY);
+                uc.canvas_Main.Children.Add(imgs[i]);
 
             }
 

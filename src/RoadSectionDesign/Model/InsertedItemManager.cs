@@ -398,7 +398,7 @@ namespace RoadSectionDesign.Model
                     // Each selected item is placed at the dragged item's position plus its stored
                     // offset. For example, an offset of (30, -10) with the last selected item at
                     // (100, 200) puts the item at (130, 190).
-                    Point point = (Point)RelativeDistance[i];
+                    Point point = RelativeDistance[i];
                     Canvas.SetLeft(SelectedItems[i], Canvas.GetLeft(LastSelectedItem) + point.X);
                     Canvas.SetTop(SelectedItems[i], Canvas.GetTop(LastSelectedItem) + point.Y);
                 }
