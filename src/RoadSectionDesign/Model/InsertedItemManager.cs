@@ -603,8 +603,8 @@ namespace RoadSectionDesign.Model
             if (control_Old.Content is TextBox)
             {
 
-                TextBox control_Old_textBox = (TextBox)ControlManager.GetCopy(control_Old.Content as TextBox);
-                control_New.Content = control_Old_textBox;
+                TextBox textBox_New = (TextBox)ControlManager.GetCopy(control_Old.Content as TextBox);
+                control_New.Content = textBox_New;
             }
             if (control_Old.Content is Border)
             {
@@ -613,8 +613,8 @@ namespace RoadSectionDesign.Model
                 if (border_Old.Child is Image)
                 {
 
-                    Image Translatedimg_Old = border_Old.Child as Image;
-                    var img_Source = Translatedimg_Old.Source as BitmapSource;
+                    Image img_Old = border_Old.Child as Image;
+                    var img_Source = img_Old.Source as BitmapSource;
 
                     ImageItem imageItem = new ImageItem(img_Source);
                     border_New = CreateNewImageBorder(img_Source);
@@ -695,7 +695,7 @@ namespace RoadSectionDesign.Model
         {
             // Only auto-created labels are removed, so user text survives regeneration.
             this.ClearTextItemsForSection();
-            var texyBoxControls = new List<ContentControl>();
+            var textBoxControls = new List<ContentControl>();
             // Element labels sit at y = 100 and the title 50 units above them, centred on the
             // canvas width.
             double yPos = 100;
@@ -712,7 +712,7 @@ namespace RoadSectionDesign.Model
                     double xPos = Canvas.GetLeft(drawerList[i]) + drawerList[i].Width / 2;
                     // Road elements whose type name matches this literal get no auto label.
                     if (textBox.Text != "自定义路面")
-                        texyBoxControls.Add(AddDesignerTextBox(textBox, xPos, yPos, Alignment.vertical));//x,y 此参数决定创建完的textbox所在位置
+                        textBoxControls.Add(AddDesignerTextBox(textBox, xPos, yPos, Alignment.vertical));//x,y 此参数决定创建完的textbox所在位置
                 }
             }
             var titleItem = new TextItem();
@@ -723,10 +723,10 @@ namespace RoadSectionDesign.Model
             TextBox titleTextBox = titleItem.CreateTextBox();
             titleTextBox.Tag = AutoCreateTextItem.AutoCreate;
             double xPosTitle = this.Canva1.Width / 2;
-            texyBoxControls.Add(AddDesignerTextBox(titleTextBox, xPosTitle, yPos - 50, Alignment.Horizontal));//x,y 此参数决定创建完的textbox所在位置
+            textBoxControls.Add(AddDesignerTextBox(titleTextBox, xPosTitle, yPos - 50, Alignment.Horizontal));//x,y 此参数决定创建完的textbox所在位置
 
 
-            foreach (ContentControl cc in texyBoxControls)
+            foreach (ContentControl cc in textBoxControls)
                 Selector.SetIsSelected(cc, true);
 
             SetEditPanelLocation();
