@@ -134,27 +134,27 @@ namespace RoadSectionDesign.Model
         /// </summary>
         public Border DrawUDim()
         {
-            Canvas ret2 = new Canvas();
-            ret2.Background = new SolidColorBrush(Colors.Transparent);
+            Canvas dimCanvas = new Canvas();
+            dimCanvas.Background = new SolidColorBrush(Colors.Transparent);
             if (this.UDimDirection == UDimDirection.Horizontal)
             {
-                ret2.Height = this.Dimstyle_.DimHeight;
-                ret2.Width = Math.Abs(this.MinEdgeX - this.MaxEdgeX);
+                dimCanvas.Height = this.Dimstyle_.DimHeight;
+                dimCanvas.Width = Math.Abs(this.MinEdgeX - this.MaxEdgeX);
             }
             else
             {
-                ret2.Width = this.Dimstyle_.DimHeight;
-                ret2.Height = Math.Abs(this.MinEdgeY - this.MaxEdgeY);
+                dimCanvas.Width = this.Dimstyle_.DimHeight;
+                dimCanvas.Height = Math.Abs(this.MinEdgeY - this.MaxEdgeY);
             }
-            List<UDimUnit> tempList = new List<UDimUnit>();
+            List<UDimUnit> unitList = new List<UDimUnit>();
             for (int i = 0; i < this.PointList.Count; i++)
             {
                 Line SeparateLine2 = new Line();
                 Line SlantLine2 = new Line();
-                Line SlantLine1 = new Line();
+                Line StraightLine = new Line();
                 TextBox textbox_Dim = new TextBox();
                 UDimUnit udimUnit = new UDimUnit();
-                tempList.Add(udimUnit);
+                unitList.Add(udimUnit);
 
                 if (this.UDimDirection == UDimDirection.Horizontal)
                 {
@@ -172,8 +172,8 @@ namespace RoadSectionDesign.Model
                 // mark and gets no label.
                 if (i == 0)
                 {
-                    ret2.Children.Add(SeparateLine2);
-                    ret2.Children.Add(SlantLine2);
+                    dimCanvas.Children.Add(SeparateLine2);
+                    dimCanvas.Children.Add(SlantLine2);
 
                     udimUnit.SeparateLine2 = SeparateLine2;
                     udimUnit.SlantLine2 = SlantLine2;
@@ -182,16 +182,16 @@ namespace RoadSectionDesign.Model
                 {
                     if (this.UDimDirection == UDimDirection.Horizontal)
                     {
-                        InitLine(SlantLine1, this.PointList[i - 1].X - this.MinEdgeX, this.PointList[i].X - this.MinEdgeX, this.Dimstyle_.UpMargin, this.Dimstyle_.UpMargin);
+                        InitLine(StraightLine, this.PointList[i - 1].X - this.MinEdgeX, this.PointList[i].X - this.MinEdgeX, this.Dimstyle_.UpMargin, this.Dimstyle_.UpMargin);
 
-                        double location = (SlantLine1.X1 > SlantLine1.X2 ? SlantLine1.X2 : SlantLine1.X1);
+                        double location = (StraightLine.X1 > StraightLine.X2 ? StraightLine.X2 : StraightLine.X1);
                         // The label centre is the segment midpoint; for example, ticks at 40 and
                         // 140 give 90.
-                        udimUnit.Location = location + Math.Abs(SlantLine1.X2 - SlantLine1.X1) / 2;
+                        udimUnit.Location = location + Math.Abs(StraightLine.X2 - StraightLine.X1) / 2;
 
                         // Canvas length is divided by 20 and rounded to the nearest 0.05; for
                         // example, 100 units shows as 5.
-                        double len = Math.Abs((SlantLine1.X2 - SlantLine1.X1) / 20);
+                        double len = Math.Abs((StraightLine.X2 - StraightLine.X1) / 20);
                         textbox_Dim.Text = this.Truncate(len, 0.05).ToString();
 
                         if (this.Dimstyle_.ShowUnit)
@@ -199,12 +199,12 @@ namespace RoadSectionDesign.Model
                     }
                     else
                     {
-                        InitLine(SlantLine1, this.Dimstyle_.UpMargin, this.Dimstyle_.UpMargin, this.PointList[i - 1].Y - this.MinEdgeY, this.PointList[i].Y - this.MinEdgeY);
+                        InitLine(StraightLine, this.Dimstyle_.UpMargin, this.Dimstyle_.UpMargin, this.PointList[i - 1].Y - this.MinEdgeY, this.PointList[i].Y - this.MinEdgeY);
 
-                        double location = (SlantLine1.Y1 > SlantLine1.Y2 ? SlantLine1.Y2 : SlantLine1.Y1);
-                        udimUnit.Location = location + Math.Abs(SlantLine1.Y2 - SlantLine1.Y1) / 2;
+                        double location = (StraightLine.Y1 > StraightLine.Y2 ? StraightLine.Y2 : StraightLine.Y1);
+                        udimUnit.Location = location + Math.Abs(StraightLine.Y2 - StraightLine.Y1) / 2;
 
-                        double len = Math.Abs((SlantLine1.Y2 - SlantLine1.Y1) / 20);
+                        double len = Math.Abs((StraightLine.Y2 - StraightLine.Y1) / 20);
                         textbox_Dim.Text = this.Truncate(len, 0.05).ToString();
                         if (this.Dimstyle_.ShowUnit)
                             textbox_Dim.Text += "m";
@@ -212,13 +212,13 @@ namespace RoadSectionDesign.Model
 
                     // Each unit shares its start lines with the previous unit's end lines, so
                     // highlighting a segment colors both neighbouring ticks.
-                    udimUnit.SeparateLine1 = tempList[i - 1].SeparateLine2;
+                    udimUnit.SeparateLine1 = unitList[i - 1].SeparateLine2;
                     udimUnit.SeparateLine2 = SeparateLine2;
 
-                    udimUnit.SlantLine1 = tempList[i - 1].SlantLine2;
+                    udimUnit.SlantLine1 = unitList[i - 1].SlantLine2;
                     udimUnit.SlantLine2 = SlantLine2;
 
-                    udimUnit.StraightLine = SlantLine1;
+                    udimUnit.StraightLine = StraightLine;
 
                     udimUnit.TextBox_UDim = textbox_Dim;
 
@@ -231,17 +231,17 @@ namespace RoadSectionDesign.Model
                     textbox_Dim.GotFocus += new RoutedEventHandler(textbox_Dim_GotFocus);
                     textbox_Dim.LostFocus += new RoutedEventHandler(textbox_Dim_LostFocus);
 
-                    ret2.Children.Add(SeparateLine2);
-                    ret2.Children.Add(SlantLine2);
-                    ret2.Children.Add(SlantLine1);
-                    ret2.Children.Add(textbox_Dim);
+                    dimCanvas.Children.Add(SeparateLine2);
+                    dimCanvas.Children.Add(SlantLine2);
+                    dimCanvas.Children.Add(StraightLine);
+                    dimCanvas.Children.Add(textbox_Dim);
 
                 }
             }
             Border ret = new Border();
-            ret.Child = ret2;
-            ret.Width = ret2.Width;
-            ret.Height = ret2.Height;
+            ret.Child = dimCanvas;
+            ret.Width = dimCanvas.Width;
+            ret.Height = dimCanvas.Height;
             ret.Background = new SolidColorBrush(Colors.Transparent);
             return ret;
         }
