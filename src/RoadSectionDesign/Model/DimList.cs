@@ -14,9 +14,9 @@ namespace RoadSectionDesign.Model
         /// Snapshots each dimension panel as element references instead of drawers, so it can be
         /// rebuilt later.
         /// </summary>
-        public DimListSerializer(SectionDrawingCanvas se)
+        public DimListSerializer(SectionDrawingCanvas canvas)
         {
-            foreach (UC_DimensionPanel uc in se.DimList)
+            foreach (UC_DimensionPanel uc in canvas.DimList)
             {
                 DimItem dimItem = new DimItem(uc);
                 DimItemGroups.Add(dimItem);
@@ -27,25 +27,25 @@ namespace RoadSectionDesign.Model
         /// Rebuilds panels by matching the saved elements to the canvas drawers by reference; an
         /// element with no current drawer is dropped from its group.
         /// </summary>
-        public void DeserializableDimEleItemList(SectionDrawingCanvas se)
+        public void DeserializableDimEleItemList(SectionDrawingCanvas canvas)
         {
            
             foreach (DimItem dimItem in DimItemGroups)
             {
-                UC_DimensionPanel UndoDimPanel = new UC_DimensionPanel();
-                UndoDimPanel.DrawerGroups = new List<List<UC_ElementDrawer>>();
+                UC_DimensionPanel dimPanel = new UC_DimensionPanel();
+                dimPanel.DrawerGroups = new List<List<UC_ElementDrawer>>();
                 for (int i = 0; i < dimItem.EleListGroups.Count; i++)
                 {
 
-                    UndoDimPanel.DrawerGroups.Add(new List<UC_ElementDrawer>());
+                    dimPanel.DrawerGroups.Add(new List<UC_ElementDrawer>());
                     for (int j = 0; j < dimItem.EleListGroups[i].Count; j++)
                     {
 
-                        foreach (var drawer in se.EleDrawerList)
+                        foreach (var drawer in canvas.EleDrawerList)
                         {
                             if (drawer.RelativeElement == dimItem.EleListGroups[i][j])
                             {
-                                UndoDimPanel.DrawerGroups[i].Add(drawer);
+                                dimPanel.DrawerGroups[i].Add(drawer);
                             }
                         }
 
@@ -53,13 +53,13 @@ namespace RoadSectionDesign.Model
 
                 }
                 // The style and hide flags must be set before DrawAll, which uses them.
-                UndoDimPanel.dimStyle = se.dimStyle;
-                UndoDimPanel.InitItemUnitList(dimItem.IsHideList);
-                UndoDimPanel.DrawAll();
-                UndoDimPanel.DrawerList = se.EleDrawerList;
+                dimPanel.dimStyle = canvas.dimStyle;
+                dimPanel.InitItemUnitList(dimItem.IsHideList);
+                dimPanel.DrawAll();
+                dimPanel.DrawerList = canvas.EleDrawerList;
 
                 // Restores each panel at its saved vertical position.
-                se.AddExistDimPanel(UndoDimPanel, dimItem.YLoction);
+                canvas.AddExistDimPanel(dimPanel, dimItem.YLoction);
             }
 
         }
