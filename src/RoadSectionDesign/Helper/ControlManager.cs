@@ -26,8 +26,7 @@ namespace RoadSectionDesign.Helper
                 string s = XamlWriter.Save(Ui);
                 StringReader sr = new StringReader(s);
                 XmlReader xr = XmlReader.Create(sr);
-                UIElement ui2 = (UIElement)XamlReader.Load(xr);
-                return ui2;
+                return (UIElement)XamlReader.Load(xr);
             }
             catch
             {

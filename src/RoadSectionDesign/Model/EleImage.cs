@@ -52,9 +52,8 @@ namespace RoadSectionDesign.Model
             get
             {
                 // Built from style, type and number only; the setter ignores assigned values.
-                string imagePath = "pack://application:,,,/Images/Style" + Style + "/ElementImage/" + AttachEleType.ToString() + "/"
+                return "pack://application:,,,/Images/Style" + Style + "/ElementImage/" + AttachEleType.ToString() + "/"
                     + SequenceNo.ToString() + ".png";
-                return imagePath;
             }
             set
             {

@@ -43,7 +43,7 @@ namespace RoadSectionDesign.Model
                 BinaryFormatter formatter = new BinaryFormatter();
                 formatter.Serialize(stream, this);
                 stream.Position = 0;
-                return (GeneralStyleParameter)formatter.Deserialize(stream);
+                return formatter.Deserialize(stream);
             }
         }
     }

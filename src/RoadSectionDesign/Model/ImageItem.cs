@@ -163,8 +163,7 @@ namespace RoadSectionDesign.Model
         {
             Type targetType = typeof(PixelFormats);
             System.Reflection.PropertyInfo mInfo = targetType.GetProperty(Format);
-            PixelFormat format = (PixelFormat)mInfo.GetValue(null, null);
-            return format;
+            return (PixelFormat)mInfo.GetValue(null, null);
         }
 
     }

@@ -84,14 +84,12 @@ namespace RoadSectionDesign.Model
                 {
                     // Sketch mode uses the Sketch subfolder and SketchNo; style and type come from
                     // the first image, so an empty ImageList throws here.
-                    string path = "pack://application:,,,/Images/Style" + ImageList[0].Style + "/ElementImage/" + this.attachEleType.ToString() + "/Sketch/" + SketchNo.ToString() + ".png";
-                    return path;
+                    return "pack://application:,,,/Images/Style" + ImageList[0].Style + "/ElementImage/" + this.attachEleType.ToString() + "/Sketch/" + SketchNo.ToString() + ".png";
                 }
                 else
                 {
                     //典型模式
-                    string path = "pack://application:,,,/Images/Style" + ImageList[0].Style + "/ElementImage/" + this.attachEleType.ToString() + "/" + ImageList[0].SequenceNo.ToString() + ".png";
-                    return path;
+                    return "pack://application:,,,/Images/Style" + ImageList[0].Style + "/ElementImage/" + this.attachEleType.ToString() + "/" + ImageList[0].SequenceNo.ToString() + ".png";
                 }
             }
         }

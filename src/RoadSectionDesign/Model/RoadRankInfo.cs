@@ -131,8 +131,7 @@ namespace RoadSectionDesign.Model
         {
             // MemberwiseClone gives a shallow copy. That is enough here because every field is a
             // value type or an immutable string.
-            RoadRankInfo ret = this.MemberwiseClone() as RoadRankInfo;
-            return ret;
+            return this.MemberwiseClone();
         }
 
         #endregion

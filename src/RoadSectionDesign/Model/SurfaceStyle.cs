@@ -196,8 +196,7 @@ namespace RoadSectionDesign.Model
                 BinaryFormatter formatter = new BinaryFormatter();
                 formatter.Serialize(objectStream, this);
                 objectStream.Position = 0;
-                SurfaceStyle surface = (SurfaceStyle)formatter.Deserialize(objectStream);
-                return surface;
+                return formatter.Deserialize(objectStream);
             }
         }
 

@@ -927,8 +927,7 @@ namespace RoadSectionDesign.Model
             get
             {
                 // Always reports NoExist, whatever value is assigned to EleLock.
-                EleLock eleLock = EleLock.NoExist;
-                return eleLock;
+                return EleLock.NoExist;
             }
         }
         public override string EleTypeName
