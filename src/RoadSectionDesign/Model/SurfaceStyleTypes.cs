@@ -26,7 +26,7 @@ namespace RoadSectionDesign.Model
             // Color arrays are passed to FillStyle as four bytes each; the empty one is all zeros.
             byte[] asphaltRG = new byte[] { 255, 90, 90, 90 };//沥青
             byte[] bluecolor = new byte[] { 255, 160, 140, 10 };
-            byte[] yellowcolor = new byte[] { 255, 27, 27, 27 };
+            byte[] strokeColor = new byte[] { 255, 27, 27, 27 };
             byte[] emptyBrushBytes = new byte[4];
 
             byte[] ConcretineRG = new byte[] { 255, 120, 120, 120 };
@@ -35,7 +35,7 @@ namespace RoadSectionDesign.Model
             byte[] pwaterBUE = new byte[] { 255, 230, 230, 230 };
             byte[] concrete = new byte[] { 255, 248, 248, 248 };
             byte[] B = new byte[] { 255, 245, 245, 245 };
-            byte[] w = new byte[] { 255, 150, 150, 229 };
+            byte[] waterColor = new byte[] { 255, 150, 150, 229 };
 
 
             // Per-side margin arrays; the same array instance is shared by every style that uses
@@ -53,18 +53,18 @@ namespace RoadSectionDesign.Model
                 {
                     List<SurfaceStyle> type1 = new List<SurfaceStyle>();
                     //沥青
-                    type1.Add(new SurfaceStyle(new FillStyle(asphaltRG, yellowcolor, "AsphaltDark"), 0.6, emptymarginleft, SurfaceType.Asphalt));
-                    type1.Add(new SurfaceStyle(new FillStyle(asphaltRG, yellowcolor, "AsphaltRed"), 0.6, emptymarginleft, SurfaceType.Asphalt));
-                    type1.Add(new SurfaceStyle(new FillStyle(asphaltRG, yellowcolor, "AsphaltGreen"), 0.6, emptymarginleft, SurfaceType.Asphalt));
-                    type1.Add(new SurfaceStyle(new FillStyle(ConcretineRG, yellowcolor, "BrickGray") { Rect_ = new Rect(0, 0, 200, 200) }, 0.3, bricklayingmarginleft, SurfaceType.PaveMent));
-                    type1.Add(new SurfaceStyle(new FillStyle(ConcretineRG, yellowcolor, "BrickRed") { Rect_ = new Rect(0, 0, 200, 200) }, 0.3, bricklayingmarginleft, SurfaceType.PaveMent));//瓦面砖
-                    type1.Add(new SurfaceStyle(new FillStyle(ConcretineRG, yellowcolor, "Cement"), 0.3, bricklayingmarginleft, SurfaceType.PaveMent));
+                    type1.Add(new SurfaceStyle(new FillStyle(asphaltRG, strokeColor, "AsphaltDark"), 0.6, emptymarginleft, SurfaceType.Asphalt));
+                    type1.Add(new SurfaceStyle(new FillStyle(asphaltRG, strokeColor, "AsphaltRed"), 0.6, emptymarginleft, SurfaceType.Asphalt));
+                    type1.Add(new SurfaceStyle(new FillStyle(asphaltRG, strokeColor, "AsphaltGreen"), 0.6, emptymarginleft, SurfaceType.Asphalt));
+                    type1.Add(new SurfaceStyle(new FillStyle(ConcretineRG, strokeColor, "BrickGray") { Rect_ = new Rect(0, 0, 200, 200) }, 0.3, bricklayingmarginleft, SurfaceType.PaveMent));
+                    type1.Add(new SurfaceStyle(new FillStyle(ConcretineRG, strokeColor, "BrickRed") { Rect_ = new Rect(0, 0, 200, 200) }, 0.3, bricklayingmarginleft, SurfaceType.PaveMent));//瓦面砖
+                    type1.Add(new SurfaceStyle(new FillStyle(ConcretineRG, strokeColor, "Cement"), 0.3, bricklayingmarginleft, SurfaceType.PaveMent));
                     //素土
-                    type1.Add(new SurfaceStyle(new FillStyle(concrete, yellowcolor, ""), 0.5, emptymarginleft, SurfaceType.Earth));
-                    type1.Add(new SurfaceStyle(new FillStyle(concrete, yellowcolor, "Earth"), 0.5, emptymarginleft, SurfaceType.Earth));
-                    type1.Add(new SurfaceStyle(new FillStyle(emptyBrushBytes, yellowcolor, "Wood"), 0.0, emptymarginleft, SurfaceType.IsoBelt));//隔离带
-                    type1.Add(new SurfaceStyle(new FillStyle(emptyBrushBytes, yellowcolor, "Water") { Rect_ = new Rect(0, 0, 200, 300) }, 0.5, emptymarginleft, SurfaceType.Water));
-                    type1.Add(new SurfaceStyle(new FillStyle(emptyBrushBytes, yellowcolor, ""), 0.0, emptymarginleft, SurfaceType.None)); //空路面
+                    type1.Add(new SurfaceStyle(new FillStyle(concrete, strokeColor, ""), 0.5, emptymarginleft, SurfaceType.Earth));
+                    type1.Add(new SurfaceStyle(new FillStyle(concrete, strokeColor, "Earth"), 0.5, emptymarginleft, SurfaceType.Earth));
+                    type1.Add(new SurfaceStyle(new FillStyle(emptyBrushBytes, strokeColor, "Wood"), 0.0, emptymarginleft, SurfaceType.IsoBelt));//隔离带
+                    type1.Add(new SurfaceStyle(new FillStyle(emptyBrushBytes, strokeColor, "Water") { Rect_ = new Rect(0, 0, 200, 300) }, 0.5, emptymarginleft, SurfaceType.Water));
+                    type1.Add(new SurfaceStyle(new FillStyle(emptyBrushBytes, strokeColor, ""), 0.0, emptymarginleft, SurfaceType.None)); //空路面
                     AllTypes.Add(type1);
                 }
                 // Set 1 repeats set 0 with every thickness value 0.0, a single earth entry, and a
@@ -72,16 +72,16 @@ namespace RoadSectionDesign.Model
                 if (k == 1)
                 {
                     List<SurfaceStyle> type2 = new List<SurfaceStyle>();
-                    type2.Add(new SurfaceStyle(new FillStyle(asphaltRG, yellowcolor, "AsphaltDark"), 0.0, emptymarginleft, SurfaceType.Asphalt));//沥青
-                    type2.Add(new SurfaceStyle(new FillStyle(asphaltRG, yellowcolor, "AsphaltRed"), 0.0, emptymarginleft, SurfaceType.Asphalt));//沥青
-                    type2.Add(new SurfaceStyle(new FillStyle(asphaltRG, yellowcolor, "AsphaltGreen"), 0.0, emptymarginleft, SurfaceType.Asphalt));//沥青
-                    type2.Add(new SurfaceStyle(new FillStyle(ConcretineRG, yellowcolor, "BrickGray") { Rect_ = new Rect(0, 0, 200, 200) }, 0.0, bricklayingmarginleft, SurfaceType.PaveMent));
-                    type2.Add(new SurfaceStyle(new FillStyle(ConcretineRG, yellowcolor, "BrickRed") { Rect_ = new Rect(0, 0, 200, 200) }, 0.0, bricklayingmarginleft, SurfaceType.PaveMent));//瓦面砖
-                    type2.Add(new SurfaceStyle(new FillStyle(ConcretineRG, yellowcolor, "Cement"), 0.0, bricklayingmarginleft, SurfaceType.PaveMent));
-                    type2.Add(new SurfaceStyle(new FillStyle(concrete, yellowcolor, ""), 0.0, emptymarginleft, SurfaceType.Earth));
-                    type2.Add(new SurfaceStyle(new FillStyle(emptyBrushBytes, yellowcolor, "Wood"), 0.0, emptymarginleft, SurfaceType.IsoBelt));//隔离带
-                    type2.Add(new SurfaceStyle(new FillStyle(w, yellowcolor, "Water") { Rect_ = new Rect(0, 0, 200, 300) }, 0.0, emptymarginleft, SurfaceType.Water));
-                    type2.Add(new SurfaceStyle(new FillStyle(emptyBrushBytes, yellowcolor, ""), 0.0, emptymarginleft, SurfaceType.None)); //空路面
+                    type2.Add(new SurfaceStyle(new FillStyle(asphaltRG, strokeColor, "AsphaltDark"), 0.0, emptymarginleft, SurfaceType.Asphalt));//沥青
+                    type2.Add(new SurfaceStyle(new FillStyle(asphaltRG, strokeColor, "AsphaltRed"), 0.0, emptymarginleft, SurfaceType.Asphalt));//沥青
+                    type2.Add(new SurfaceStyle(new FillStyle(asphaltRG, strokeColor, "AsphaltGreen"), 0.0, emptymarginleft, SurfaceType.Asphalt));//沥青
+                    type2.Add(new SurfaceStyle(new FillStyle(ConcretineRG, strokeColor, "BrickGray") { Rect_ = new Rect(0, 0, 200, 200) }, 0.0, bricklayingmarginleft, SurfaceType.PaveMent));
+                    type2.Add(new SurfaceStyle(new FillStyle(ConcretineRG, strokeColor, "BrickRed") { Rect_ = new Rect(0, 0, 200, 200) }, 0.0, bricklayingmarginleft, SurfaceType.PaveMent));//瓦面砖
+                    type2.Add(new SurfaceStyle(new FillStyle(ConcretineRG, strokeColor, "Cement"), 0.0, bricklayingmarginleft, SurfaceType.PaveMent));
+                    type2.Add(new SurfaceStyle(new FillStyle(concrete, strokeColor, ""), 0.0, emptymarginleft, SurfaceType.Earth));
+                    type2.Add(new SurfaceStyle(new FillStyle(emptyBrushBytes, strokeColor, "Wood"), 0.0, emptymarginleft, SurfaceType.IsoBelt));//隔离带
+                    type2.Add(new SurfaceStyle(new FillStyle(waterColor, strokeColor, "Water") { Rect_ = new Rect(0, 0, 200, 300) }, 0.0, emptymarginleft, SurfaceType.Water));
+                    type2.Add(new SurfaceStyle(new FillStyle(emptyBrushBytes, strokeColor, ""), 0.0, emptymarginleft, SurfaceType.None)); //空路面
                     AllTypes.Add(type2);
                 }
             }
