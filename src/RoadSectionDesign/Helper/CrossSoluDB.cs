@@ -33,23 +33,23 @@ namespace RoadSectionDesign.Helper
         {
             List<SectionComputePara> projItems = new List<SectionComputePara>();
             string sql = "select * from CrossSections_Init";
-            var temp = _db.DbSql(sql);                      //执行查询语句,返回Access数据表
+            var table = _db.DbSql(sql);                      //执行查询语句,返回Access数据表
 
-            if (temp!=null)
+            if (table!=null)
             {
-                for (var i = 0; i < temp.Rows.Count; i++)   //按行遍历Access库的数据表
+                for (var i = 0; i < table.Rows.Count; i++)   //按行遍历Access库的数据表
                 {
                      // The flag columns stay as raw strings. SectionComputePara receives them in
                      // their text form.
-                     var id= Int32.Parse(temp.Rows[i]["ID"].ToString());
-                     var typeName = temp.Rows[i]["TypeName"].ToString();
-                     var typeId= Int32.Parse(temp.Rows[i]["TypeID"].ToString());
-                     var serialNo = Int32.Parse(temp.Rows[i]["SerialNo"].ToString());
-                     var valueInfo = temp.Rows[i]["ValueInfo"].ToString();
-                     var speedInfo = temp.Rows[i]["SpeedInfo"].ToString();
-                     var isRecommended = temp.Rows[i]["IsRecommended"].ToString();
-                     var isMax = temp.Rows[i]["IsMax"].ToString();
-                     var isUnlimitedAdd = temp.Rows[i]["IsUnlimitedAdd"].ToString();
+                     var id= Int32.Parse(table.Rows[i]["ID"].ToString());
+                     var typeName = table.Rows[i]["TypeName"].ToString();
+                     var typeId= Int32.Parse(table.Rows[i]["TypeID"].ToString());
+                     var serialNo = Int32.Parse(table.Rows[i]["SerialNo"].ToString());
+                     var valueInfo = table.Rows[i]["ValueInfo"].ToString();
+                     var speedInfo = table.Rows[i]["SpeedInfo"].ToString();
+                     var isRecommended = table.Rows[i]["IsRecommended"].ToString();
+                     var isMax = table.Rows[i]["IsMax"].ToString();
+                     var isUnlimitedAdd = table.Rows[i]["IsUnlimitedAdd"].ToString();
                 SectionComputePara item = new SectionComputePara(id, typeName, typeId, serialNo, valueInfo, speedInfo, isRecommended, isMax, isUnlimitedAdd);
                     projItems.Add(item);             //添加记录到列表中
                 }
@@ -67,21 +67,21 @@ namespace RoadSectionDesign.Helper
         {
             List<SectionComputePara> projItems = new List<SectionComputePara>();
             string sql = "select * from CrossSections_Adjustment";
-            var temp = _db.DbSql(sql);                      //执行查询语句,返回Access数据表
+            var table = _db.DbSql(sql);                      //执行查询语句,返回Access数据表
 
-            if (temp != null)
+            if (table != null)
             {
-                for (var i = 0; i < temp.Rows.Count; i++)   //按行遍历Access库的数据表
+                for (var i = 0; i < table.Rows.Count; i++)   //按行遍历Access库的数据表
                 {
-                    var id = Int32.Parse(temp.Rows[i]["ID"].ToString());
-                    var typeName = temp.Rows[i]["TypeName"].ToString();
-                    var typeId = Int32.Parse(temp.Rows[i]["TypeID"].ToString());
-                    var serialNo = Int32.Parse(temp.Rows[i]["SerialNo"].ToString());
-                    var valueInfo = temp.Rows[i]["ValueInfo"].ToString();
-                    var speedInfo = temp.Rows[i]["SpeedInfo"].ToString();
-                    var isRecommended = temp.Rows[i]["IsRecommended"].ToString();
-                    var isMax = temp.Rows[i]["IsMax"].ToString();
-                    var isUnlimitedAdd = temp.Rows[i]["IsUnlimitedAdd"].ToString();
+                    var id = Int32.Parse(table.Rows[i]["ID"].ToString());
+                    var typeName = table.Rows[i]["TypeName"].ToString();
+                    var typeId = Int32.Parse(table.Rows[i]["TypeID"].ToString());
+                    var serialNo = Int32.Parse(table.Rows[i]["SerialNo"].ToString());
+                    var valueInfo = table.Rows[i]["ValueInfo"].ToString();
+                    var speedInfo = table.Rows[i]["SpeedInfo"].ToString();
+                    var isRecommended = table.Rows[i]["IsRecommended"].ToString();
+                    var isMax = table.Rows[i]["IsMax"].ToString();
+                    var isUnlimitedAdd = table.Rows[i]["IsUnlimitedAdd"].ToString();
                     SectionComputePara item = new SectionComputePara(id, typeName, typeId, serialNo, valueInfo, speedInfo, isRecommended, isMax, isUnlimitedAdd);
                     projItems.Add(item);             //添加记录到列表中
                 }
@@ -95,40 +95,40 @@ namespace RoadSectionDesign.Helper
         {
             List<RoadRankInfo> projItems = new List<RoadRankInfo>();
             string sql = "select * from RoadRankInfo";
-            var temp = _db.DbSql(sql); //执行查询语句,返回Access数据表
+            var table = _db.DbSql(sql); //执行查询语句,返回Access数据表
 
-            if (temp != null)
+            if (table != null)
             {
-                for (var i = 0; i < temp.Rows.Count; i++) //按行遍历Access库的数据表
+                for (var i = 0; i < table.Rows.Count; i++) //按行遍历Access库的数据表
                 {
                     // The argument order must match the RoadRankInfo constructor exactly. Adjacent
                     // Min/Max pairs share a type, so swapping two of them still compiles but
                     // stores values in the wrong fields.
-                    projItems.Add(new RoadRankInfo(Convert.ToInt32(temp.Rows[i]["ID"].ToString()),
-                        temp.Rows[i]["RoadFeature_Name"].ToString(), Convert.ToInt32(temp.Rows[i]["Speed"].ToString()),
-                        Convert.ToInt32(temp.Rows[i]["TrafficLane_Min"].ToString()),
-                        Convert.ToInt32(temp.Rows[i]["TrafficLane_Max"].ToString()),
-                        Convert.ToInt32(temp.Rows[i]["RedLine"].ToString()),
-                        Convert.ToInt32(temp.Rows[i]["IsExist_PedestrianLane"].ToString()),
-                        Convert.ToDouble(temp.Rows[i]["PedestrianLane_Min"].ToString()),
-                        Convert.ToDouble(temp.Rows[i]["PedestrianLane_Max"].ToString()),
-                        Convert.ToInt32(temp.Rows[i]["IsExist_NonMotorizedLane"].ToString()),
-                        Convert.ToDouble(temp.Rows[i]["NonMotorizedLane_Min"].ToString()),
-                        Convert.ToDouble(temp.Rows[i]["NonMotorizedLane_Max"].ToString()),
-                        Convert.ToDouble(temp.Rows[i]["GeneralRoadLane_Min"].ToString()),
-                        Convert.ToDouble(temp.Rows[i]["GeneralRoadLane_Max"].ToString()),
-                        Convert.ToDouble(temp.Rows[i]["BigLane_Min"].ToString()),
-                        Convert.ToDouble(temp.Rows[i]["BigLane_Max"].ToString()),
-                        Convert.ToDouble(temp.Rows[i]["TotalBusway_Min"].ToString()),
-                        Convert.ToDouble(temp.Rows[i]["TotalBusway_Max"].ToString()),
-                        Convert.ToDouble(temp.Rows[i]["CrossIntersectionRoad_Min"].ToString()),
-                        Convert.ToDouble(temp.Rows[i]["CrossIntersectionRoad_Max"].ToString()),
-                        Convert.ToDouble(temp.Rows[i]["BusHarbourRoad_Min"].ToString()),
-                        Convert.ToDouble(temp.Rows[i]["BusHarbourRoad_Max"].ToString()),
-                        Convert.ToDouble(temp.Rows[i]["OrdinaryBusStation_Min"].ToString()),
-                        Convert.ToDouble(temp.Rows[i]["OrdinaryBusStation_Max"].ToString()),
-                        Convert.ToDouble(temp.Rows[i]["BRT_Station_Min"].ToString()),
-                        Convert.ToDouble(temp.Rows[i]["BRT_Station_Max"].ToString()))
+                    projItems.Add(new RoadRankInfo(Convert.ToInt32(table.Rows[i]["ID"].ToString()),
+                        table.Rows[i]["RoadFeature_Name"].ToString(), Convert.ToInt32(table.Rows[i]["Speed"].ToString()),
+                        Convert.ToInt32(table.Rows[i]["TrafficLane_Min"].ToString()),
+                        Convert.ToInt32(table.Rows[i]["TrafficLane_Max"].ToString()),
+                        Convert.ToInt32(table.Rows[i]["RedLine"].ToString()),
+                        Convert.ToInt32(table.Rows[i]["IsExist_PedestrianLane"].ToString()),
+                        Convert.ToDouble(table.Rows[i]["PedestrianLane_Min"].ToString()),
+                        Convert.ToDouble(table.Rows[i]["PedestrianLane_Max"].ToString()),
+                        Convert.ToInt32(table.Rows[i]["IsExist_NonMotorizedLane"].ToString()),
+                        Convert.ToDouble(table.Rows[i]["NonMotorizedLane_Min"].ToString()),
+                        Convert.ToDouble(table.Rows[i]["NonMotorizedLane_Max"].ToString()),
+                        Convert.ToDouble(table.Rows[i]["GeneralRoadLane_Min"].ToString()),
+                        Convert.ToDouble(table.Rows[i]["GeneralRoadLane_Max"].ToString()),
+                        Convert.ToDouble(table.Rows[i]["BigLane_Min"].ToString()),
+                        Convert.ToDouble(table.Rows[i]["BigLane_Max"].ToString()),
+                        Convert.ToDouble(table.Rows[i]["TotalBusway_Min"].ToString()),
+                        Convert.ToDouble(table.Rows[i]["TotalBusway_Max"].ToString()),
+                        Convert.ToDouble(table.Rows[i]["CrossIntersectionRoad_Min"].ToString()),
+                        Convert.ToDouble(table.Rows[i]["CrossIntersectionRoad_Max"].ToString()),
+                        Convert.ToDouble(table.Rows[i]["BusHarbourRoad_Min"].ToString()),
+                        Convert.ToDouble(table.Rows[i]["BusHarbourRoad_Max"].ToString()),
+                        Convert.ToDouble(table.Rows[i]["OrdinaryBusStation_Min"].ToString()),
+                        Convert.ToDouble(table.Rows[i]["OrdinaryBusStation_Max"].ToString()),
+                        Convert.ToDouble(table.Rows[i]["BRT_Station_Min"].ToString()),
+                        Convert.ToDouble(table.Rows[i]["BRT_Station_Max"].ToString()))
                         );
                 }
             }
@@ -259,30 +259,30 @@ namespace RoadSectionDesign.Helper
         /// </summary>
         public List<EleImage> GetEleImage()
         {
-            var e = new List<EleImage>();
+            var eleImages = new List<EleImage>();
             string sql = "select Style,AttachEleType,SequenceNo,ImgName,ImgWidth,Offset,SketchNo from AttachedElementImage";
-            var temp = _db.DbSql(sql);                             //执行查询语句,返回Access数据表
+            var table = _db.DbSql(sql);                             //执行查询语句,返回Access数据表
 
-            if (temp != null)
+            if (table != null)
             {
-                for (var i = 0; i < temp.Rows.Count; i++)          //按行遍历Access库的数据表
+                for (var i = 0; i < table.Rows.Count; i++)          //按行遍历Access库的数据表
                 {
                     EleImage eleImg = new EleImage();
 
-                    eleImg.Style = int.Parse(temp.Rows[i]["Style"].ToString());
-                    eleImg.AttachEleType = (AttachEleType)Enum.Parse(typeof(AttachEleType), temp.Rows[i]["AttachEleType"].ToString());
-                    eleImg.SequenceNo = int.Parse(temp.Rows[i]["SequenceNo"].ToString());
-                    eleImg.ImgName = temp.Rows[i]["ImgName"].ToString();
-                    eleImg.ImgWidth = double.Parse(temp.Rows[i]["ImgWidth"].ToString());
-                    eleImg.Offset = double.Parse(temp.Rows[i]["Offset"].ToString());
-                    eleImg.SketchNo = int.Parse(temp.Rows[i]["SketchNo"].ToString());
+                    eleImg.Style = int.Parse(table.Rows[i]["Style"].ToString());
+                    eleImg.AttachEleType = (AttachEleType)Enum.Parse(typeof(AttachEleType), table.Rows[i]["AttachEleType"].ToString());
+                    eleImg.SequenceNo = int.Parse(table.Rows[i]["SequenceNo"].ToString());
+                    eleImg.ImgName = table.Rows[i]["ImgName"].ToString();
+                    eleImg.ImgWidth = double.Parse(table.Rows[i]["ImgWidth"].ToString());
+                    eleImg.Offset = double.Parse(table.Rows[i]["Offset"].ToString());
+                    eleImg.SketchNo = int.Parse(table.Rows[i]["SketchNo"].ToString());
 
-                    e.Add(eleImg);
+                    eleImages.Add(eleImg);
                 }
 
 
             }
-            return e;                                              //返回路幅附属设施集合
+            return eleImages;                                              //返回路幅附属设施集合
         }
 
 
@@ -304,8 +304,8 @@ namespace RoadSectionDesign.Helper
                  // Each per-column query only decides, through a null check, whether that column's
                  // list is added.
                  var sqlstr = "select Type,Style" + (j - 1).ToString() + " from ElementWidth";
-                var temp = _db.DbSql(sqlstr);
-                if (temp != null)
+                var table = _db.DbSql(sqlstr);
+                if (table != null)
                 {
 
                     eleimgWidthList.Add(new List<ElementImgWidth>());
@@ -314,8 +314,7 @@ namespace RoadSectionDesign.Helper
                         ElementImgWidth eleimgWidth = new ElementImgWidth();
                         // The value comes from Style(j-1), so outer list index j-1 corresponds to
                         // column Style(j-1).
-                        double tmpdou = double.Parse(alllist.Rows[i]["Style" + (j - 1).ToString()].ToString());
-                        eleimgWidth.Width = tmpdou;
+                        eleimgWidth.Width = double.Parse(alllist.Rows[i]["Style" + (j - 1).ToString()].ToString());
                         eleimgWidth.Type = alllist.Rows[i]["Type"].ToString();
                         // Indexing by j-1 assumes every earlier query succeeded. If one returned
                         // null, its list is skipped, and the next Add here uses an index that does
