@@ -86,8 +86,8 @@ namespace RoadSectionDesign.Helper
         {
             // Builds a path such as "Images/Style1/SidesView/<svt>/3". Resource keys are matched
             // by substring, and an empty result throws at imgList[0].
-            ImageSeeker _imgSeeker = new ImageSeeker();
-            List<Image> imgList = _imgSeeker.GetImagesByFolderName(@"Images/Style" + styleIndex + "/SidesView/" + svt.ToString() + "/" + sideViewImgIndex);//根据样式索引和侧视图ID得到路径
+            ImageSeeker imgSeeker = new ImageSeeker();
+            List<Image> imgList = imgSeeker.GetImagesByFolderName(@"Images/Style" + styleIndex + "/SidesView/" + svt.ToString() + "/" + sideViewImgIndex);//根据样式索引和侧视图ID得到路径
             return imgList[0];//因为当带左半幅的侧视图只有左半幅一张是1.jpg图片
         }
         /// <summary>
@@ -99,15 +99,15 @@ namespace RoadSectionDesign.Helper
         /// <returns></returns>
         public static double GetSideViewWidth(int styleIndex, SideViewType svt, int sideViewImgIndex)
         {
-            ImageSeeker _imgSeeker = new ImageSeeker();
+            ImageSeeker imgSeeker = new ImageSeeker();
             List<string> sourceList = new List<string>();
-            sourceList = _imgSeeker.GetFilePathsByFolderName(@"Images/Style" + styleIndex + "/SidesView/" + svt.ToString() + "/" + sideViewImgIndex);
-            string str = sourceList[0];
+            sourceList = imgSeeker.GetFilePathsByFolderName(@"Images/Style" + styleIndex + "/SidesView/" + svt.ToString() + "/" + sideViewImgIndex);
+            string filePath = sourceList[0];
             // The width is the text after the last hyphen in the file name, up to the first dot.
             // For example, "…/3/1-120.jpg" gives "120", which becomes 120.0. A dot inside the
             // width would cut it short, so widths in names must have no decimal point.
-            string s = str.Split('/').Last().Split('.').First().Split('-').Last();
-            return Convert.ToDouble(s);
+            string widthText = filePath.Split('/').Last().Split('.').First().Split('-').Last();
+            return Convert.ToDouble(widthText);
         }
         /// <summary>
         /// 实体之间属性复制
