@@ -76,7 +76,7 @@ namespace RoadSectionDesign.Model
             // set below come from here.
             GlobalValue.CopyEty(this, ret);
             ret.StylePara = new GeneralStyleParameter(0, 0);
-            ret.SectionCanvasHeight = 400;
+            ret.SectionCanvasHeight = GlobalValue.DefHeight;
             // Inserted items are left empty, so any text box content from the older section is not
             // carried over.
             ret.InsertItems = new List<InsertItem>();//转移旧版本数据时,暂时不能保存文本框中的数据,故先不保存
