@@ -191,7 +191,7 @@ namespace RoadSectionDesign.Model
 
                         // Canvas length is divided by 20 and rounded to the nearest 0.05; for
                         // example, 100 units shows as 5.
-                        double len = Math.Abs((StraightLine.X2 - StraightLine.X1) / 20);
+                        double len = Math.Abs((StraightLine.X2 - StraightLine.X1) / GlobalValue.EleScale);
                         textbox_Dim.Text = this.Truncate(len, 0.05).ToString();
 
                         if (this.Dimstyle_.ShowUnit)
@@ -204,7 +204,7 @@ namespace RoadSectionDesign.Model
                         double location = (StraightLine.Y1 > StraightLine.Y2 ? StraightLine.Y2 : StraightLine.Y1);
                         udimUnit.Location = location + Math.Abs(StraightLine.Y2 - StraightLine.Y1) / 2;
 
-                        double len = Math.Abs((StraightLine.Y2 - StraightLine.Y1) / 20);
+                        double len = Math.Abs((StraightLine.Y2 - StraightLine.Y1) / GlobalValue.EleScale);
                         textbox_Dim.Text = this.Truncate(len, 0.05).ToString();
                         if (this.Dimstyle_.ShowUnit)
                             textbox_Dim.Text += "m";
@@ -276,7 +276,7 @@ namespace RoadSectionDesign.Model
             this.HelpTextBox.Tag = size;
             // Same scaling as drawn labels but always shown with two decimals, e.g. a size of 47
             // becomes 2.35 and shows as 2.35.
-            this.HelpTextBox.Text = this.Truncate(Math.Abs(size / 20), 0.05).ToString("0.00"); ;
+            this.HelpTextBox.Text = this.Truncate(Math.Abs(size / GlobalValue.EleScale), 0.05).ToString("0.00");
             Canvas.SetZIndex(this.HelpLineSeparate, 15);
             Canvas.SetZIndex(this.HelpLineStraight, 15);
             Canvas.SetZIndex(this.HelpTextBox, 15);
