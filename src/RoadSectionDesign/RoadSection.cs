@@ -722,16 +722,16 @@ namespace RoadSectionDesign
         /// <returns></returns>
         public List<SectionElement> ClearLockedElement(List<SectionElement> ls)
         {
-            List<SectionElement> se = new List<SectionElement>();
+            List<SectionElement> lsNotLock = new List<SectionElement>();
             foreach (SectionElement item in ls)
             {
                 // Type -1 elements are treated like locked ones and are never resized.
                 if (item.EleLock == EleLock.UnLock && item.EleType != -1)
                 {
-                    se.Add(item);
+                    lsNotLock.Add(item);
                 }
             }
-            return se;
+            return lsNotLock;
         }
         /// <summary>
         /// 初始化未锁定道路元素的宽度
