@@ -84,14 +84,12 @@ namespace RoadSectionDesign.Model
                 {
                     // Sketch mode uses the Sketch subfolder and SketchNo; style and type come from
                     // the first image, so an empty ImageList throws here.
-                    string path = "pack://application:,,,/Images/Style" + ImageList[0].Style + "/ElementImage/" + this.attachEleType.ToString() + "/Sketch/" + SketchNo.ToString() + ".png";
-                    return path;
+                    return "pack://application:,,,/Images/Style" + ImageList[0].Style + "/ElementImage/" + this.attachEleType.ToString() + "/Sketch/" + SketchNo.ToString() + ".png";
                 }
                 else
                 {
                     //典型模式
-                    string path = "pack://application:,,,/Images/Style" + ImageList[0].Style + "/ElementImage/" + this.attachEleType.ToString() + "/" + ImageList[0].SequenceNo.ToString() + ".png";
-                    return path;
+                    return "pack://application:,,,/Images/Style" + ImageList[0].Style + "/ElementImage/" + this.attachEleType.ToString() + "/" + ImageList[0].SequenceNo.ToString() + ".png";
                 }
             }
         }
@@ -390,13 +388,13 @@ namespace RoadSectionDesign.Model
 
             for (int i = 0; i < imgs.Count; i++)
             {
-                double ImagePositionY = uc.canvas_Main.Height - uc.BorderSurfaceHeight - (imgs[i] as Image).Height;
+                double ImagePositionY = uc.canvas_Main.Height - uc.BorderSurfaceHeight - imgs[i].Height;
 
-                Canvas.SetLeft(imgs[i] as Image, ImagePositionX1);
-                ImagePositionX1 += (width * ranNos[i + 1] / rSum + (imgs[i] as Image).Width);
+                Canvas.SetLeft(imgs[i], ImagePositionX1);
+                ImagePositionX1 += (width * ranNos[i + 1] / rSum + imgs[i].Width);
 
-                Canvas.SetTop(imgs[i] as Image, ImagePositionY);
-                uc.canvas_Main.Children.Add(imgs[i] as Image);
+                Canvas.SetTop(imgs[i], ImagePositionY);
+                uc.canvas_Main.Children.Add(imgs[i]);
 
             }
 
