@@ -25,24 +25,17 @@ namespace RoadSectionDesign.Model
 
             // Color arrays are passed to FillStyle as four bytes each; the empty one is all zeros.
             byte[] asphaltRG = new byte[] { 255, 90, 90, 90 };//沥青
-            byte[] bluecolor = new byte[] { 255, 160, 140, 10 };
             byte[] strokeColor = new byte[] { 255, 27, 27, 27 };
             byte[] emptyBrushBytes = new byte[4];
 
             byte[] ConcretineRG = new byte[] { 255, 120, 120, 120 };
-            byte[] pwaterYL = new byte[] { 255, 220, 220, 220 };
-            byte[] pwaterRG = new byte[] { 255, 19, 252, 82 };
-            byte[] pwaterBUE = new byte[] { 255, 230, 230, 230 };
             byte[] concrete = new byte[] { 255, 248, 248, 248 };
-            byte[] B = new byte[] { 255, 245, 245, 245 };
             byte[] waterColor = new byte[] { 255, 150, 150, 229 };
 
 
             // Per-side margin arrays; the same array instance is shared by every style that uses
             // it.
-            double[] asphaltmarginleft = new double[] { 1.5, 1.5, 1.5, 1.5 };
             double[] bricklayingmarginleft = new double[] { 0.5, 0.5, 0.5, 0.5 };
-            double[] roadmarginleft = new double[] { 1.0, 1.0, 1.0, 0.0 };
             double[] emptymarginleft = new double[4] { 0.0, 0.0, 0.0, 0.0 };
 
             for (int k = 0; k < GlobalValue.StyleCount; k++)
